@@ -36,7 +36,7 @@ public class AchievementButton : MonoBehaviour{
 	{
 
 		
-		if (GamePlay.androidversion == AndroidVersion.Google) {
+		if (GamePlay.androidversion == AndroidVersion.GooglePlay) {
 			
 			gameObject.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
 
@@ -58,7 +58,7 @@ public class AchievementButton : MonoBehaviour{
 	}
 
 	void Update () {	
-		if (GamePlay.androidversion == AndroidVersion.Google) {
+		if (GamePlay.androidversion == AndroidVersion.GooglePlay) {
 			
 			// menuCamera is assigned in SetButtonPosition under the same Google check.
 			if (Screen.width != lastScreenWidth) {
@@ -107,7 +107,7 @@ public class AchievementButton : MonoBehaviour{
 			
 			// The achievements screen opens only while signed in; otherwise the release just
 			// restores the idle look.
-			if (GamePlay.androidversion == AndroidVersion.Google &&Social.localUser.authenticated == true) { 
+			if (GamePlay.androidversion == AndroidVersion.GooglePlay &&Social.localUser.authenticated == true) { 
 				Social.ShowAchievementsUI();
 			}
 

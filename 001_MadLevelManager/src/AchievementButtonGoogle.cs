@@ -39,7 +39,7 @@ public class AchievementButtonGoogle : MonoBehaviour
 		meshRenderer.enabled = true;
 
 		if (SceneManager.GetActiveScene ().name == "MainMenu") {
-			if(GamePlay.androidversion == AndroidVersion.Google ){
+			if(GamePlay.androidversion == AndroidVersion.GooglePlay ){
 				// After a 4 s delay, rechecks every second, only on the main menu in the Google
 				// build, so a sign-in that finishes elsewhere updates the button.
 				base.InvokeRepeating ("CheckLogin", 4, 1f);
@@ -80,7 +80,7 @@ public class AchievementButtonGoogle : MonoBehaviour
 					
 			wasClicked = false;
 			
-			if (GamePlay.androidversion == AndroidVersion.Google) {
+			if (GamePlay.androidversion == AndroidVersion.GooglePlay) {
 				
 				// A click toggles: when signed in it signs out and returns; otherwise it starts a
 				// sign-in.

@@ -38,7 +38,7 @@ public class BackToMainMenu : MonoBehaviour {
 			// Resets the menu choice to 0 before the scene loads.
 			GameGUI.currentChoose = 0;
 			
-			TransitionManager.instance.LoadScene("MainMenu", true);
+			TransitionManager.Instance.LoadScene("MainMenu", true);
 			
 		}
 

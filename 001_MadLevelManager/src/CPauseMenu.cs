@@ -138,7 +138,7 @@ public class CPauseMenu : MonoBehaviour
         // Cleared before the scene load so the pause keys stop working during the transition.
         GameGUI.gamePlaying = false;
         MusicEffect.Play(Music.menumusic);
-        TransitionManager.instance.LoadScene("LevelsScene", true);
+        TransitionManager.Instance.LoadScene("LevelsScene", true);
     }
 
     public void ReplayButton_Press()
@@ -146,9 +146,9 @@ public class CPauseMenu : MonoBehaviour
         SoundEffect.Play(Sound.button);
         // Chapters above index 5 load the 3D scene, the others the 2D one.
         if (GameGUI.globalChapter>5)
-            TransitionManager.instance.LoadScene("GameScene3D", true);
+            TransitionManager.Instance.LoadScene("GameScene3D", true);
         else
-            TransitionManager.instance.LoadScene("GameScene", true);
+            TransitionManager.Instance.LoadScene("GameScene", true);
     }
 
     public void HideTimerButton_Press()

@@ -69,7 +69,7 @@ public class CResultManager : MonoBehaviour
         if (GamePlay.isConsole)
             ButtonNextLevel.Select();
 
-        if (GamePlay.androidversion == AndroidVersion.google)
+        if (GamePlay.androidversion == AndroidVersion.GooglePlay)
         {
             // Called by name once a second for the life of the component, so the achievements
             // button appears even if sign-in finishes later. Renaming isAuthenticated stops this
@@ -121,7 +121,7 @@ public class CResultManager : MonoBehaviour
 	{
         SoundEffect.Play(Sound.button);
         MusicEffect.Play(Music.menumusic);
-        TransitionManager.instance.LoadScene("LevelsScene", true);
+        TransitionManager.Instance.LoadScene("LevelsScene", true);
     }
 
     public void ButtonReload_Pressed()
@@ -129,9 +129,9 @@ public class CResultManager : MonoBehaviour
         SoundEffect.Play(Sound.button);
         
         if (GameGUI.globalChapter > 5)
-            TransitionManager.instance.LoadScene("GameScene3D", true);
+            TransitionManager.Instance.LoadScene("GameScene3D", true);
         else
-            TransitionManager.instance.LoadScene("GameScene", true);
+            TransitionManager.Instance.LoadScene("GameScene", true);
     }
 
     public void ButtonNextLevel_Pressed()
@@ -151,9 +151,9 @@ public class CResultManager : MonoBehaviour
         }
 
         if (GameGUI.globalChapter > 5)
-            TransitionManager.instance.LoadScene("GameScene3D", true);
+            TransitionManager.Instance.LoadScene("GameScene3D", true);
         else
-            TransitionManager.instance.LoadScene("GameScene", true);
+            TransitionManager.Instance.LoadScene("GameScene", true);
     }
 
 	public void ButtonAchievements_Pressed()
@@ -169,7 +169,7 @@ public class CResultManager : MonoBehaviour
 	
 	void isAuthenticated()
     {
-        if (GamePlay.androidversion == AndroidVersion.google)
+        if (GamePlay.androidversion == AndroidVersion.GooglePlay)
         {
             if (Social.localUser.authenticated)
                 ButtonGoogleAchievements.gameObject.SetActive(true);

@@ -59,6 +59,7 @@ public class ExitButton : MonoBehaviour {
 		{
 			wasClicked=false;
 			transform.gameObject.GetComponent<Renderer>().material=materials[0];
+			popupManager.ShowPopup();
 		}		
 	}
 	

@@ -31,7 +31,7 @@ public class GDPRController : MonoBehaviour {
 		btnPrivacy.gameObject.SetActive (false);
 		btnConsent.gameObject.SetActive (false);
 
-		if ((Application.platform == RuntimePlatform.Android && GamePlay.androidversion == AndroidVersion.google)) {
+		if ((Application.platform == RuntimePlatform.Android && GamePlay.androidversion == AndroidVersion.GooglePlay)) {
 			Debug.Log (btnPrivacy.enabled);
 			gdprAdmobPlugin.SetDebug (0);
 			gdprAdmobPlugin.Init ();

@@ -116,7 +116,7 @@ public class PauseResetScript : MonoBehaviour {
 				GameGUI.showLose = false;
 
 				// lose scene stuff
-				ResultManager.Instance.ShowResultBox(false, 0, 0, false, false);
+				CResultManager.Instance.ShowResulManagerBox(false, 0);
 
 				// Sounds
 				if(GameGUI.enabledTimer){

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Holds scene references for an exit popup; this class defines no behaviour itself.
+/// Exit popup of the main menu: Yes quits the game, No or Escape closes it.
 /// </summary>
 public class PopupManager : MonoBehaviour {
 
@@ -20,5 +20,102 @@ public class PopupManager : MonoBehaviour {
 	private bool enablePopup;
 	private bool fromStart;
 	private bool mouseDown;
-		
+
+	void Start () {
+		background.color = new Color(1,1,1,0.5f);
+		borderWindow.color = new Color(0,0,0,0.7f);
+		// At start only the popup is hidden; the menu buttons' colliders stay as the scene has them.
+		fromStart = true;
+		enableObjects(false);
+		fromStart = false;
+	}
+
+	/// <summary>
+	/// Opens the exit popup; ExitButton calls it on release.
+	/// </summary>
+	public void ShowPopup(){
+		enablePopup = true;
+		enableObjects(true);
+	}
+
+	/// <summary>
+	/// Showing the popup turns off the exit, play and achievements buttons' colliders so clicks
+	/// cannot reach them; hiding it turns them back on.
+	/// </summary>
+	void enableObjects(bool enable){
+		background.enabled = enable;
+		borderWindow.enabled = enable;
+		btnYes.enabled = enable;
+		btnYes.GetComponent<BoxCollider>().enabled = enable;
+		btnNo.enabled = enable;
+		btnNo.GetComponent<BoxCollider>().enabled = enable;
+		textExit.GetComponent<Renderer>().enabled = enable;
+
+		if(fromStart) return;
+
+		// The exit button removes itself outside the exit-button version, and the achievements
+		// button may be gone too, so each is checked first.
+		enableCollider(btnExit, !enable);
+		enableCollider(btnPlay, !enable);
+		enableCollider(btnAchievemnents, !enable);
+	}
+
+	void enableCollider(GameObject button, bool enable){
+		if(button && button.GetComponent<Collider>()){
+			button.GetComponent<Collider>().enabled = enable;
+		}
+	}
+
+	void Update () {
+		if (Input.GetMouseButtonDown(0)) {
+			Ray ray = GameObject.Find("Main Camera").GetComponent<Camera>().ScreenPointToRay(Input.mousePosition);
+			if (Physics.Raycast(ray,out hit))
+			{
+				if(hit.collider.gameObject.GetComponent<ButtonsCollider>()){
+					buttonSelected = hit.collider.gameObject.GetComponent<ButtonsCollider>();
+					
+					if (buttonSelected.option == ButtonsCollider.idOption.btnYes) {
+						mouseDown = true;
+					}else if (buttonSelected.option == ButtonsCollider.idOption.btnNo){
+						mouseDown = true;						
+					}
+				}
+			}
+		}
+		// As in PopupResetScore, the action fires on release over Yes or No; their colliders are
+		// only on while the popup shows.
+		if (Input.GetMouseButtonUp(0)) {
+			Ray ray = GameObject.Find("Main Camera").GetComponent<Camera>().ScreenPointToRay(Input.mousePosition);
+			if (Physics.Raycast(ray,out hit))
+			{
+				if(hit.collider.gameObject.GetComponent<ButtonsCollider>()){
+					buttonSelected = hit.collider.gameObject.GetComponent<ButtonsCollider>();
+					
+					if (buttonSelected.option == ButtonsCollider.idOption.btnYes) {
+						mouseDown = false;
+						SoundEffect.Play(Sound.RadioButtonSelected);
+						Application.Quit();
+					}else if (buttonSelected.option == ButtonsCollider.idOption.btnNo){
+						mouseDown = false;
+						enablePopup = false;
+						SoundEffect.Play(Sound.Whoosh);			
+						Invoke("ClosePopupDialog",.3f);					
+					}
+				}
+			}
+		}
+
+		// Escape acts as No, but only while this popup is showing.
+		if (Input.GetKeyDown(KeyCode.Escape)) {
+			if(enablePopup){
+				enablePopup = false;
+				SoundEffect.Play(Sound.Whoosh);			
+				Invoke("ClosePopupDialog",.3f);					
+			}
+		}
+	}
+
+	void ClosePopupDialog(){
+		enableObjects(enablePopup);
+	}
 }

@@ -8,7 +8,7 @@ public class StartMusicAndExtraSDKs : MonoBehaviour {
 	void Awake()
 	{
 		GameGUI.started = true;
-        GameGUI.isFree = (GamePlay.version == Version.Free);
+        GameGUI.isFree = (GamePlay.version == Version.FREE);
 
         // Starts the interstitial timer at launch.
         GameGUI.lastInterstitialTime = GameGUI.GetCurrentTime();
@@ -41,7 +41,7 @@ public class StartMusicAndExtraSDKs : MonoBehaviour {
 	    // Ads are initialized only on Android or iOS, and only for the free Google Play build.
 	    if(Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer) {
 
-            if (GamePlay.version == Version.Free && GamePlay.androidversion == AndroidVersion.GooglePlay)
+            if (GamePlay.version == Version.FREE && GamePlay.androidversion == AndroidVersion.GooglePlay)
             {
                 MobileAds.Initialize("YOUR_ADMOB_APP_ID");
             }

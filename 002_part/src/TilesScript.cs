@@ -227,7 +227,7 @@ public class TilesScript : MonoBehaviour
                         GameGUI.lastTileMatched = selectedTileName;
                         // Achievement tracking runs only when androidversion is none or amazon.
                         if (GamePlay.androidversion == AndroidVersion.none
-                            || GamePlay.androidversion == AndroidVersion.amazon)
+                            || GamePlay.androidversion == AndroidVersion.Amazon)
                         {
                             CheckBambooFlushAch(selectedTileName);
                         }
@@ -260,7 +260,7 @@ public class TilesScript : MonoBehaviour
                         SoundEffect.Play(Sound.circle);
                         GameGUI.lastTileMatched = selectedTileName;
                         if (GamePlay.androidversion == AndroidVersion.none
-                            || GamePlay.androidversion == AndroidVersion.amazon)
+                            || GamePlay.androidversion == AndroidVersion.Amazon)
                         {
                             CheckCircleFlushAch(selectedTileName);
                         }
@@ -289,7 +289,7 @@ public class TilesScript : MonoBehaviour
                         GameGUI.lastTileMatched = selectedTileName;
 
                         if (GamePlay.androidversion == AndroidVersion.none
-                            || GamePlay.androidversion == AndroidVersion.amazon)
+                            || GamePlay.androidversion == AndroidVersion.Amazon)
                         {
                             checkLastTileMatched(selectedTileName);
                         }
@@ -320,7 +320,7 @@ public class TilesScript : MonoBehaviour
                         SoundEffect.Play(Sound.bamboo);
                         GameGUI.lastTileMatched = selectedTileName;
                         if (GamePlay.androidversion == AndroidVersion.none
-                            || GamePlay.androidversion == AndroidVersion.amazon)
+                            || GamePlay.androidversion == AndroidVersion.Amazon)
                         {
                             CheckBambooFlushAch(selectedTileName);
                         }
@@ -340,7 +340,7 @@ public class TilesScript : MonoBehaviour
                         GameGUI.lastTileMatched = selectedTileName;
 
                         if (GamePlay.androidversion == AndroidVersion.none
-                            || GamePlay.androidversion == AndroidVersion.amazon)
+                            || GamePlay.androidversion == AndroidVersion.Amazon)
                         {
                             checkLastTileMatched(selectedTileName);
                         }
@@ -374,7 +374,7 @@ public class TilesScript : MonoBehaviour
                         GameGUI.lastTileMatched = selectedTileName;
                         SoundEffect.Play(Sound.circle);
                         if (GamePlay.androidversion == AndroidVersion.none
-                            || GamePlay.androidversion == AndroidVersion.amazon)
+                            || GamePlay.androidversion == AndroidVersion.Amazon)
                         {
                             CheckCircleFlushAch(selectedTileName);
                         }

@@ -1,0 +1,13 @@
+// Stand-in for Firebase Analytics (namespace Firebase.Analytics): events are reported to the host.
+using UnityEngine;
+
+namespace Firebase.Analytics
+{
+    public static class FirebaseAnalytics
+    {
+        public static void LogEvent(string name)
+        {
+            Host.Report("Analytics event " + name);
+        }
+    }
+}
