@@ -42,6 +42,11 @@ namespace UnityEngine
 		internal static void Error(string line) { Errors.Add(line); Log(line); }
 
 		internal static void Register(GameObject go) { objects.Add(go); }
+		/// <summary>The scene's object of that name, an active one first, else an inactive one.</summary>
+		public static GameObject Find(string name)
+		{
+			return GameObject.Find(name) ?? SceneObjects().FirstOrDefault(o => o.name == name);
+		}
 		internal static IEnumerable<GameObject> SceneObjects() { return objects.Where(o => !o.destroyed && !o.isPrefab).ToList(); }
 
 		/// <summary>Registers a prefab for Resources.Load and takes its objects out of the scene.</summary>

@@ -103,7 +103,13 @@ namespace UnityEngine
 	{
 		/// <summary>The state last played.</summary>
 		public string state { get; private set; }
-		public void Play(string stateName) { state = stateName; }
+		/// <summary>States whose clip ends with the object switched off (a clip that animates its active flag).</summary>
+		public readonly System.Collections.Generic.HashSet<string> hidingStates = new System.Collections.Generic.HashSet<string>();
+		public void Play(string stateName)
+		{
+			state = stateName;
+			if (hidingStates.Contains(stateName)) gameObject.SetActive(false);
+		}
 	}
 
 	public class AudioClip : Object { }
