@@ -1,6 +1,7 @@
 // The host's part: in Unity the engine loads the first scene and feeds input; here this program
 // builds the scenes (Scenes.cs), starts in MainMenu and turns typed commands into frames and input.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -98,9 +99,16 @@ public static class Game
 	/// <summary>An object's state: active, position, renderer, material or sprite, text.</summary>
 	public static string Show(string name)
 	{
-		GameObject go = Host.Find(name);
-		if (go == null) return name + ": none";
-		string s = name + ": active=" + go.activeInHierarchy + " pos=" + go.transform.position;
+		List<GameObject> all = Host.FindAll(name);
+		if (all.Count == 0) return name + ": none";
+		return string.Join(Environment.NewLine, all.Select(Show));
+	}
+
+	static string Show(GameObject go)
+	{
+		string s = go.name + ": active=" + go.activeInHierarchy + " pos=" + go.transform.position;
+		Vector3? screen = Host.ScreenPoint(go);
+		if (screen.HasValue && go.GetComponent<Collider>() != null) s += " screen=(" + screen.Value.x.ToString("F0", CultureInfo.InvariantCulture) + " " + screen.Value.y.ToString("F0", CultureInfo.InvariantCulture) + ")";
 		Renderer r = go.GetComponent<Renderer>();
 		if (r != null) s += " renderer=" + (r.enabled ? "on" : "off") + (r is SpriteRenderer sr ? " sprite=" + (sr.sprite != null ? sr.sprite.name : "none") : " material=" + (r.sharedMaterial != null ? r.sharedMaterial.name : "none"));
 		Image img = go.GetComponent<Image>();

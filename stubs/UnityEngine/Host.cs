@@ -47,6 +47,13 @@ namespace UnityEngine
 		{
 			return GameObject.Find(name) ?? SceneObjects().FirstOrDefault(o => o.name == name);
 		}
+		public static List<GameObject> FindAll(string name) { return SceneObjects().Where(o => o.name == name).ToList(); }
+		/// <summary>Where the object shows on the screen, through the camera that sees it.</summary>
+		public static Vector3? ScreenPoint(GameObject go)
+		{
+			Camera cam = CameraFor(go);
+			return cam != null ? cam.WorldToScreenPoint(go.transform.position) : (Vector3?)null;
+		}
 		internal static IEnumerable<GameObject> SceneObjects() { return objects.Where(o => !o.destroyed && !o.isPrefab).ToList(); }
 
 		/// <summary>Registers a prefab for Resources.Load and takes its objects out of the scene.</summary>
@@ -356,8 +363,8 @@ namespace UnityEngine
 		/// <summary>A mouse press and release on the object at its screen point: two frames.</summary>
 		public static void Click(GameObject target)
 		{
-			Camera cam = CameraFor(target);
-			if (cam != null) Input.mousePosition = cam.WorldToScreenPoint(target.transform.position);
+			Vector3? p = ScreenPoint(target);
+			if (p.HasValue) Input.mousePosition = p.Value;
 			mouseTarget = target; mousePhase = "down"; MouseDown(0);
 			Frame();
 			mouseTarget = target; mousePhase = "up"; MouseUp(0);
