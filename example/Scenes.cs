@@ -183,7 +183,7 @@ public static class Scenes
 		gdpr.btnConsent = UIButton("ConsentButton", canvas, gdpr, "ClickShowConsent", -60, -300);
 	}
 
-	/// <summary>WorldsScene (the worlds group) or LevelsScene (the chosen world's levels, with the reset dialog).</summary>
+	/// <summary>WorldsScene (the worlds group, with the reset dialog) or LevelsScene (the chosen world's levels).</summary>
 	static void Grid(bool levels)
 	{
 		Camera cam = Cam("Main Camera");
@@ -202,11 +202,18 @@ public static class Scenes
 		Add<SelectWorldOnSubmit>(Obj("Submit"), s => { s.draggable = drag; s.gridLayout = layout; });
 
 		GameObject back = Clickable("BackButton", -7, 4);
-		if (!levels) { Add<ReturnToMainMenuButton>(back, b => { b.menuCamera = cam; b.materials = Mats("back"); }); return; }
-		Add<ReturnToWorldsButton>(back, b => { b.menuCamera = cam; b.materials = Mats("back"); });
+		if (levels)
+		{
+			Add<ReturnToWorldsButton>(back, b => { b.menuCamera = cam; b.materials = Mats("back"); });
+			// The level grid wakes on the first frame, after SetChapter's Start has chosen the world.
+			Add<activateWithDelay>(Obj("ShowLevels"), a => { a.activateThis = grid; a.delay = 0; });
+			return;
+		}
+		Add<ReturnToMainMenuButton>(back, b => { b.menuCamera = cam; b.materials = Mats("back"); });
+		Add<BackToMainMenu>(Clickable("MenuButton", -7, -4));
 
 		// The reset dialog: ShowAlertButton opens it, PopupResetScore (with ResetScore) answers it;
-		// its Start also shows the level grid, after SetChapter's Start has chosen the world.
+		// ReturnToMainMenuButton leaves Escape to it while it shows.
 		Transform dialog = Obj("ResetDialog").transform;
 		SpriteRenderer bg = SpriteObj("ResetBackground", 0, 0, dialog), window = SpriteObj("ResetWindow", 0, 0, dialog);
 		SpriteRenderer yes = SpriteObj("ResetYes", -1.5f, -1, dialog, true, ButtonsCollider.idOption.btnYes);

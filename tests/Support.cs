@@ -1,5 +1,3 @@
-using System;
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -10,8 +8,13 @@ public static class Play
 {
 	public static void Start(params string[] args)
 	{
-		foreach (Type t in typeof(GameGUI).Assembly.GetTypes().Where(t => !t.IsGenericTypeDefinition))
-			t.TypeInitializer?.Invoke(null, null);
+		// A fresh launch: the game's statics that outlive a scene go back to their first values.
+		GameGUI.globalChapter = -1; GameGUI.globalLevel = 0; GameGUI.started = false;
+		GameGUI.lastInterstitialTime = GameGUI.showAdsTime = 0f; GameGUI.originalFOV = 60f;
+		ShowAlertButton.isAlertEnabled = false;
+		GDPRController.userInEU = false; GDPRController.consentUserStatus = 0;
+		foreach (string id in VungleScript.placementIdList) VungleScript.placements[id] = false;
+		Localization.setLanguageCode("none");
 		MadLevelManager.MadLevel.Reset();
 		Game.Start(args);
 	}

@@ -77,7 +77,7 @@ public class SetupScale : MonoBehaviour {
 		if (aspectRatioScreen == 1.5f || aspectRatioScreen == 1.5f)
 			aspectRatioTypeInCurrentDevice = AspectRatioExtended.iPhones;
 		else  if (aspectRatioScreen == 4.0f/3 || aspectRatioScreen == 4.0f/3)
-			aspectRatioTypeInCurrentDevice = AspectRatioExtended.iPhones;
+			aspectRatioTypeInCurrentDevice = AspectRatioExtended.iPad;
 
 		Debug.Log ("Aspect Ratio Type Current Device : " + aspectRatioTypeInCurrentDevice);
 

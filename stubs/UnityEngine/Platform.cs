@@ -21,14 +21,18 @@ namespace UnityEngine.SocialPlatforms
 		void ReportProgress(string achievementID, double progress, Action<bool> callback);
 	}
 
-	/// <summary>The platform before any other is activated: nobody is ever signed in.</summary>
+	/// <summary>The platform before any other is activated: nobody is ever signed in; progress it is given is reported to the host.</summary>
 	public class Local : ISocialPlatform, ILocalUser
 	{
 		public ILocalUser localUser { get { return this; } }
 		public bool authenticated { get { return false; } }
 		public void Authenticate(Action<bool> callback) { callback?.Invoke(false); }
 		public void ShowAchievementsUI() { }
-		public void ReportProgress(string achievementID, double progress, Action<bool> callback) { callback?.Invoke(false); }
+		public void ReportProgress(string achievementID, double progress, Action<bool> callback)
+		{
+			Host.Report("Social ReportProgress " + achievementID + " " + progress);
+			callback?.Invoke(false);
+		}
 	}
 }
 

@@ -1,0 +1,141 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>GameGUI's rules through a game scene: the 2D open rule, matching, score, reshuffle, timer; 3D cubes.</summary>
+public class GameGUITests
+{
+	static List<GameObject> Level(int chapter, string scene = "GameScene", int timer = 1)
+	{
+		Play.Start();
+		PlayerPrefs.SetInt("timerStateOn", timer);
+		GameGUI.globalChapter = chapter;
+		GameGUI.globalLevel = 0;
+		Play.Do("scene " + scene, "wait 0.1");
+		Host.Reports.Clear();
+		return GameGUI.gameGui.tiles;
+	}
+
+	static TilesScript S(GameObject t) { return t.GetComponent<TilesScript>(); }
+	static GameObject At(List<GameObject> ts, int row, int column, int depth)
+	{
+		return ts.First(t => S(t).row == row && S(t).column == column && S(t).depth == depth);
+	}
+	// The open rule reckoned here: nothing lies on the tile, and one side of it is free.
+	static bool Open(List<GameObject> ts, GameObject t)
+	{
+		Func<int, int, bool> has = (dc, dd) => ts.Any(o => o.activeSelf && S(o).row == S(t).row && S(o).column == S(t).column + dc && S(o).depth == S(t).depth + dd);
+		return t.activeSelf && !has(0, 1) && !(has(-1, 0) && has(1, 0));
+	}
+	static GameObject[] OpenPair(List<GameObject> ts)
+	{
+		return ts.Where(t => Open(ts, t)).GroupBy(t => t.name).First(g => g.Count() == 2).ToArray();
+	}
+	static void Face(GameObject t, string name) { t.name = name; S(t).mytag = name; }
+
+	[Fact]
+	public void BlockedTileSleeps()
+	{
+		List<GameObject> ts = Level(0);
+		Host.Click(At(ts, 1, 1, 0));
+		Host.Click(At(ts, 0, 2, 0));
+		Assert.Null(GameGUI.selectedtile);
+		Assert.Equal(2, GameGUI.sleepingCounter);
+		Assert.Equal(new[] { "Sound sleeping", "Sound sleeping" }, Host.Reports);
+		Play.NoErrors();
+	}
+
+	[Fact]
+	public void OpenPairGoesAndScoresByClickGap()
+	{
+		List<GameObject> ts = Level(0);
+		GameObject[] p = OpenPair(ts);
+		Host.Click(p[0]);
+		Host.Click(p[1]);
+		Assert.False(p[0].activeSelf || p[1].activeSelf);
+		Assert.Null(GameGUI.selectedtile);
+		Assert.Equal(20, GameGUI.totalPoints);
+		p = OpenPair(ts);
+		Host.Click(p[0]);
+		Play.Do("wait 3");
+		Host.Click(p[1]);
+		Assert.False(p[0].activeSelf || p[1].activeSelf);
+		Assert.Equal(30, GameGUI.totalPoints);
+		Assert.Equal("30", Play.Get<SpriteText>("ScoreText").text);
+		Play.NoErrors();
+	}
+
+	[Fact]
+	public void MismatchMovesSelection()
+	{
+		List<GameObject> ts = Level(0);
+		GameObject a = ts.First(t => Open(ts, t)), b = ts.First(t => Open(ts, t) && t.name != a.name);
+		Host.Click(a);
+		Assert.Same(a, GameGUI.selectedtile);
+		Host.Click(b);
+		Assert.Same(b, GameGUI.selectedtile);
+		Assert.True(a.activeSelf && b.activeSelf);
+		Assert.Equal(0, GameGUI.totalPoints);
+		Assert.Equal("Sound bad-tile", Host.Reports.Last());
+		Play.NoErrors();
+	}
+
+	[Fact]
+	public void StuckBoardIsReshuffled()
+	{
+		List<GameObject> ts = Level(0);
+		string[] f = ts.Select(t => t.name).Distinct().Take(3).ToArray();
+		// Left: the bottom row's first four tiles, X Y X Y (only both ends open), and an open pair Z Z.
+		GameObject[] row = Enumerable.Range(0, 4).Select(c => At(ts, 0, c, 0)).ToArray();
+		GameObject z1 = At(ts, 3, 0, 0), z2 = At(ts, 3, 5, 0);
+		foreach (GameObject t in ts) t.SetActive(row.Contains(t) || t == z1 || t == z2);
+		for (int i = 0; i < 4; i++) Face(row[i], f[i % 2]);
+		Face(z1, f[2]); Face(z2, f[2]);
+		Host.Click(z1);
+		Host.Click(z2);
+		Assert.Contains("Sound refresh", Host.Reports);
+		Assert.Equal(new[] { f[0], f[0], f[1], f[1] }.OrderBy(n => n), row.Select(t => t.name).OrderBy(n => n));
+		Assert.Equal(row[0].name, row[3].name);
+		Host.Click(row[0]);
+		Host.Click(row[3]);
+		Assert.False(row[0].activeSelf || row[3].activeSelf);
+		Play.NoErrors();
+	}
+
+	[Fact]
+	public void PausedTimeDoesNotCountAndTimerOffNeverLoses()
+	{
+		Level(0);
+		float left = GameGUI.gameGui.timeLeft;
+		Play.Do("click PauseButton", "wait 5");
+		Assert.Equal(left, GameGUI.gameGui.timeLeft);
+		Play.Do("click PauseButton", "wait 1");
+		Assert.InRange(GameGUI.gameGui.timeLeft, left - 1.1f, left - 0.9f);
+
+		Level(0, timer: 0);
+		Play.Do("wait 200");
+		Assert.False(GameGUI.timedOut || GameGUI.gameFinished);
+		Assert.False(Play.Find("PanelResult").activeSelf);
+		Play.NoErrors();
+	}
+
+	[Fact]
+	public void CubesMatchByFace()
+	{
+		List<GameObject> ts = Level(6, "GameScene3D");
+		Func<GameObject, string> face = t => t.name.Substring(0, t.name.Length - 2);
+		GameObject a = ts[0], b = ts.First(t => face(t) != face(a)), b2 = ts.First(t => t != b && face(t) == face(b));
+		Host.Click(a);
+		Host.Click(b);
+		Assert.Same(b, GameGUI.selectedtile);
+		Assert.Contains("Sound bad-tile", Host.Reports);
+		Host.Click(b2);
+		Assert.True(a.activeSelf);
+		Assert.False(b.activeSelf || b2.activeSelf);
+		Assert.Null(GameGUI.selectedtile);
+		Assert.Equal(20, GameGUI.totalPoints);
+		Play.NoErrors();
+	}
+}
