@@ -9,9 +9,6 @@ public class Gesture
     public int touchCount;
     public Vector2 position;
     public float deltaPinch;
-    public float twistAngle;
-    public float actionTime;
-    public GameObject pickedObject;
 }
 
 public class EasyTouch
@@ -71,12 +68,6 @@ public class EasyTouch
         Raise(On_PinchEnd, 0f);
     }
 
-    /// <summary>The host's two-finger touch cancelled.</summary>
-    public static void Cancel2Fingers()
-    {
-        Raise(On_Cancel2Fingers, 0f);
-    }
-
     private static void RaisePinch(bool pinchIn, float delta)
     {
         if (!enablePinch) return;
@@ -91,7 +82,6 @@ public class EasyTouch
         gesture.fingerIndex = 0;
         gesture.touchCount = 2;
         gesture.deltaPinch = deltaPinch;
-        gesture.actionTime = Time.time;
         handler(gesture);
     }
 }

@@ -84,10 +84,5 @@ namespace GoogleMobileAds.Api
             if (OnAdOpening != null) OnAdOpening(this, EventArgs.Empty);
             if (OnAdClosed != null) OnAdClosed(this, EventArgs.Empty);
         }
-
-        public void Destroy()
-        {
-            loaded = false;
-        }
     }
 }

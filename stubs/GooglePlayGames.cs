@@ -34,8 +34,6 @@ namespace GooglePlayGames
 
         public bool authenticated { get { return signedIn; } }
 
-        public string userName { get { return signedIn ? "Player" : ""; } }
-
         /// <summary>Succeeds unless PlayGamesPlatform.AuthenticateSucceeds is false; answers at once.</summary>
         public void Authenticate(Action<bool> callback)
         {

@@ -40,20 +40,6 @@ namespace MadLevelManager
             return null;
         }
 
-        public Group FindGroupById(int id)
-        {
-            foreach (Group g in groups)
-                if (g.id == id) return g;
-            return null;
-        }
-
-        public Level FindLevelByName(string name)
-        {
-            foreach (Level l in levels)
-                if (l.name == name) return l;
-            return null;
-        }
-
         public List<Level> GetLevelsInGroup(int groupId)
         {
             List<Level> list = new List<Level>();
@@ -177,18 +163,6 @@ namespace MadLevelManager
         {
             get { return arg; }
             set { arg = value ?? ""; }
-        }
-
-        /// <summary>Loads the named level of the active configuration.</summary>
-        public static void LoadLevelByName(string levelName)
-        {
-            MadLevelConfiguration.Level level = activeConfiguration.FindLevelByName(levelName);
-            if (level == null)
-            {
-                Debug.LogError("MadLevel: no level named " + levelName);
-                return;
-            }
-            LoadLevel(level.name, level.sceneName, level.arguments);
         }
 
         /// <summary>Sets arguments, lastPlayedLevelName and currentLevelName, then loads the scene.</summary>

@@ -327,7 +327,7 @@ namespace UnityEngine
 			for (Type t = from.GetType(); t != typeof(Behaviour) && t != typeof(Component) && t != typeof(MonoBehaviour); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (script && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
+					if (script && !f.IsPublic) continue;
 					if (f.IsInitOnly && !f.FieldType.IsValueType) continue;
 					f.SetValue(to, Remap(f.GetValue(from), map));
 				}

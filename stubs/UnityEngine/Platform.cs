@@ -69,8 +69,6 @@ namespace UnityEngine
 			return m.Invoke(null, args);
 		}
 
-		public void Call(string methodName, params object[] args) { Invoke(methodName, args); }
-		public T Call<T>(string methodName, params object[] args) { return (T)Invoke(methodName, args); }
 		public void CallStatic(string methodName, params object[] args) { Invoke(methodName, args); }
 		public T CallStatic<T>(string methodName, params object[] args) { return (T)Invoke(methodName, args); }
 	}

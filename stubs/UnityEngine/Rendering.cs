@@ -32,7 +32,6 @@ namespace UnityEngine
 			return pixels[y * width + x];
 		}
 		public void SetPixel(int x, int y, Color c) { pixels[y * width + x] = c; }
-		public Color[] GetPixels() { return (Color[])pixels.Clone(); }
 		public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
 		{
 			Color[] block = new Color[blockWidth * blockHeight];

@@ -16,7 +16,6 @@ namespace UnityEngine
 		public static float time { get { return Host.time; } }
 		public static float deltaTime { get { return Host.FrameTime; } }
 		public static float realtimeSinceStartup { get { return Host.time; } }
-		public static float timeScale { get; set; } = 1f;
 	}
 
 	public static class Debug
@@ -50,8 +49,6 @@ namespace UnityEngine
 
 		public static int GetInt(string key, int defaultValue = 0) { return values.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
 		public static void SetInt(string key, int value) { values[key] = value; }
-		public static float GetFloat(string key, float defaultValue = 0f) { return values.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
-		public static void SetFloat(string key, float value) { values[key] = value; }
 		public static string GetString(string key, string defaultValue = "") { return values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
 		public static void SetString(string key, string value) { values[key] = value; }
 		public static bool HasKey(string key) { return values.ContainsKey(key); }
@@ -61,7 +58,7 @@ namespace UnityEngine
 		public static void Save()
 		{
 			if (File == null) return;
-			System.IO.File.WriteAllLines(File, values.Select(kv => (kv.Value is int ? "i" : kv.Value is float ? "f" : "s") + "\t" + kv.Key + "\t"
+			System.IO.File.WriteAllLines(File, values.Select(kv => (kv.Value is int ? "i" : "s") + "\t" + kv.Key + "\t"
 				+ Convert.ToString(kv.Value, CultureInfo.InvariantCulture).Replace("\\", "\\\\").Replace("\n", "\\n")));
 		}
 
@@ -74,8 +71,7 @@ namespace UnityEngine
 				string[] p = line.Split('\t');
 				if (p.Length < 3) continue;
 				string text = p[2].Replace("\\n", "\n").Replace("\\\\", "\\");
-				values[p[1]] = p[0] == "i" ? int.Parse(text, CultureInfo.InvariantCulture)
-					: p[0] == "f" ? (object)float.Parse(text, CultureInfo.InvariantCulture) : text;
+				values[p[1]] = p[0] == "i" ? int.Parse(text, CultureInfo.InvariantCulture) : (object)text;
 			}
 		}
 	}
@@ -151,7 +147,6 @@ namespace UnityEngine
 		public static Vector3 mousePosition { get; internal set; }
 		public static Touch[] touches { get { return currentTouches; } }
 		public static int touchCount { get { return currentTouches.Length; } }
-		public static Touch GetTouch(int index) { return currentTouches[index]; }
 
 		internal static void BeginFrame()
 		{

@@ -15,7 +15,6 @@ namespace UnityEngine.Events
 		private readonly List<KeyValuePair<Object, string>> persistent = new List<KeyValuePair<Object, string>>();
 		public void AddListener(UnityAction call) { listeners.Add(call); }
 		public void RemoveListener(UnityAction call) { listeners.Remove(call); }
-		public void RemoveAllListeners() { listeners.Clear(); }
 		/// <summary>A listener wired in the scene: a method of a component, by name (a clone points at its own copy).</summary>
 		public void AddPersistentListener(Object target, string method) { persistent.Add(new KeyValuePair<Object, string>(target, method)); }
 		public void Invoke()
@@ -55,7 +54,6 @@ namespace UnityEngine.UI
 
 	public class Selectable : Behaviour
 	{
-		public bool interactable { get; set; } = true;
 		public void Select() { EventSystem.current.SetSelectedGameObject(gameObject); }
 	}
 
