@@ -138,4 +138,22 @@ public class GameGUITests
 		Assert.Equal(20, GameGUI.totalPoints);
 		Play.NoErrors();
 	}
+	[Fact]
+	public void SpriteTextLaysOutTheTimeAndScoreDigits()
+	{
+		Play.Start();
+		GameGUI.globalChapter = 0;
+		Play.Do("scene GameScene", "wait 0.1");
+		SpriteText time = Play.Get<SpriteText>("TimeText");
+		Assert.Equal("170", time.text);
+		GUITexture[] glyphs = System.Array.ConvertAll(new[] { 0, 1, 2 }, i => time.transform.GetChild(i).GetComponent<GUITexture>());
+		Assert.All(glyphs, g => Assert.NotNull(g.texture));
+		Assert.True(glyphs[0].pixelInset.x < glyphs[1].pixelInset.x && glyphs[1].pixelInset.x < glyphs[2].pixelInset.x);
+		Assert.Equal(Vector3.zero, time.transform.localScale);
+		Play.Do("wait 75");
+		Assert.Equal("95", time.text);
+		// A shorter text keeps the glyph cache; the slot it no longer needs draws nothing.
+		Assert.Null(time.transform.GetChild(2).GetComponent<GUITexture>().texture);
+		Play.NoErrors();
+	}
 }
