@@ -27,7 +27,6 @@ namespace MadLevelManager
             public string sceneName;
             public string arguments;
             public int groupId;
-            public int order;
         }
 
         public List<Group> groups = new List<Group>();
@@ -101,7 +100,6 @@ namespace MadLevelManager
                     level.sceneName = p[1].Trim();
                     level.arguments = p[2].Trim();
                     level.groupId = current.id;
-                    level.order = config.levels.Count;
                     config.levels.Add(level);
                 }
             }
@@ -156,7 +154,6 @@ namespace MadLevelManager
                 }
                 return configuration;
             }
-            set { configuration = value; }
         }
 
         public static string arguments
@@ -183,8 +180,6 @@ namespace MadLevelManager
             currentLevelName = null;
             pendingScene = null;
             configuration = null;
-            SceneManager.sceneLoaded -= OnSceneLoaded;
-            SceneManager.sceneLoaded += OnSceneLoaded;
         }
 
         private static void OnSceneLoaded(Scene scene, LoadSceneMode mode)

@@ -6,8 +6,8 @@ using UnityEngine;
 public class MusicEffect : MonoBehaviour
 {
     /// <summary>
-    /// A stored MusicOn value of 1 means muted, as CPauseMenu writes it; read when the kept object
-    /// is made and in its Awake.
+    /// A stored MusicOn value of 1 means muted, as CPauseMenu writes it; read in Awake, when the
+    /// kept object is made.
     /// </summary>
     public static bool isMute = false;
 
@@ -25,7 +25,6 @@ public class MusicEffect : MonoBehaviour
         {
             if (instance == null)
             {
-                isMute = PlayerPrefs.GetInt("MusicOn", 0) == 1;
                 GameObject objInGame = new GameObject("MusicEffect");
                 objInGame.transform.localPosition = new Vector3(0, 0, 0);
                 instance = objInGame.AddComponent<MusicEffect>();
