@@ -14,7 +14,7 @@ public static class Game
 {
 	static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
-	/// <summary>Starts the game: arguments Field=Value set GamePlay's fields, joystick=NAME plugs in a pad, prefs=FILE keeps PlayerPrefs.</summary>
+	/// <summary>Starts the game: arguments Field=Value set GamePlay's fields, joystick=NAME plugs in a pad, prefs=FILE keeps PlayerPrefs, screen=WxH sets the screen.</summary>
 	public static void Start(params string[] args)
 	{
 		Host.Reset();
@@ -31,6 +31,7 @@ public static class Game
 			if (kv.Length < 2) continue;
 			if (kv[0] == "joystick") Host.JoystickNames = new[] { kv[1] };
 			else if (kv[0] == "prefs") { PlayerPrefs.File = kv[1]; PlayerPrefs.Load(); }
+			else if (kv[0] == "screen") { string[] wh = kv[1].Split('x'); Screen.width = int.Parse(wh[0]); Screen.height = int.Parse(wh[1]); }
 			else
 			{
 				FieldInfo f = typeof(GamePlay).GetField(kv[0]);
@@ -72,7 +73,7 @@ public static class Game
 		}
 	}
 
-	/// <summary>A UI button's onClick, else a mouse press and release on the object.</summary>
+	/// <summary>A UI button's onClick, else a mouse press and release at the object's screen point.</summary>
 	public static void Click(string name)
 	{
 		GameObject go = GameObject.Find(name);
@@ -96,7 +97,7 @@ public static class Game
 		Host.Frame();
 	}
 
-	/// <summary>An object's state: active, position, renderer, material or sprite, text.</summary>
+	/// <summary>An object's state: active, position, renderer, material (texture, colour) or sprite, scale, rotation, text.</summary>
 	public static string Show(string name)
 	{
 		List<GameObject> all = Host.FindAll(name);
@@ -111,13 +112,20 @@ public static class Game
 		if (screen.HasValue && go.GetComponent<Collider>() != null) s += " screen=(" + screen.Value.x.ToString("F0", CultureInfo.InvariantCulture) + " " + screen.Value.y.ToString("F0", CultureInfo.InvariantCulture) + ")";
 		Renderer r = go.GetComponent<Renderer>();
 		if (r != null) s += " renderer=" + (r.enabled ? "on" : "off") + (r is SpriteRenderer sr ? " sprite=" + (sr.sprite != null ? sr.sprite.name : "none") : " material=" + (r.sharedMaterial != null ? r.sharedMaterial.name : "none"));
+		Material m = r != null ? r.sharedMaterial : null;
+		if (m != null) s += (m.mainTexture != null ? " texture=" + m.mainTexture.name : string.Empty) + " color=" + m.color
+			+ (m.textureScale.Equals(Vector2.one) ? string.Empty : " textureScale=" + m.textureScale);
+		GUITexture gt = go.GetComponent<GUITexture>();
+		if (gt != null) s += " color=" + gt.color;
+		if (!go.transform.localScale.Equals(Vector3.one)) s += " scale=" + go.transform.localScale;
+		if (!go.transform.eulerAngles.Equals(Vector3.zero)) s += " rot=" + go.transform.eulerAngles;
 		Image img = go.GetComponent<Image>();
 		if (img != null) s += " sprite=" + (img.sprite != null ? img.sprite.name : "none");
 		string text = go.GetComponent<Text>()?.text ?? go.GetComponent<TextMesh>()?.text ?? go.GetComponent<TMPro.TextMeshPro>()?.text
 			?? go.GetComponent<MadLevelManager.MadText>()?.text ?? go.GetComponent<SpriteText>()?.text ?? go.GetComponent<InputField>()?.text;
 		if (text != null) s += " text=\"" + text.Replace("\n", "\\n") + "\"";
 		Camera cam = go.GetComponent<Camera>();
-		if (cam != null) s += " fov=" + cam.fieldOfView.ToString(CultureInfo.InvariantCulture) + " rot=" + go.transform.eulerAngles;
+		if (cam != null) s += " fov=" + cam.fieldOfView.ToString(CultureInfo.InvariantCulture);
 		return s;
 	}
 

@@ -155,7 +155,8 @@ public static class Scenes
 
 		GameObject play = Clickable("PlayButton", 0, 0);
 		Add<PlayButton>(play, p => p.materials = Mats("play"));
-		GameObject trophy = Clickable("AchievementButton", 7.5f, 1.5f);
+		// AchievementButton moves itself to the right edge, at the screen height of a point 23.5 units below it.
+		GameObject trophy = Clickable("AchievementButton", 7.5f, 25f);
 		Add<AchievementButton>(trophy, a => a.materials = Mats("trophy"));
 		Material signedIn = Mat("gpg_signedin"), signedOut = Mat("gpg_signedout");
 		GameObject signIn = Clickable("SignInButton", 7.5f, 0, signedOut);
@@ -325,8 +326,9 @@ public static class Scenes
 		else
 		{
 			GameObject cursor = Obj("Cursor", 0, 0, -1);
-			Add<SpriteRenderer>(cursor);
-			Add<CJoystickCursor>(cursor, c => { c.gameCamera = gameCamera; c.spriteNormal = Spr("cursor"); c.spritePressed = Spr("cursor_pressed"); });
+			Sprite normal = Spr("cursor");
+			Add<SpriteRenderer>(cursor, r => r.sprite = normal);
+			Add<CJoystickCursor>(cursor, c => { c.gameCamera = gameCamera; c.spriteNormal = normal; c.spritePressed = Spr("cursor_pressed"); });
 		}
 	}
 

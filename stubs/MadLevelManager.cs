@@ -1,5 +1,5 @@
 // Stand-in for the MadLevelManager package (namespace MadLevelManager): the level configuration,
-// MadLevel, MadLevelProfile, MadLevelGridLayout, MadLevelIcon, MadText and MadDragStopDraggable.
+// MadLevel, MadLevelProfile, MadLevelGridLayout, MadLevelIcon, MadText and MadDragStopDraggable (the pages' swipe).
 // Only the members the game's scripts call, plus what their behaviour needs.
 // The configuration is read on first use from Resources/LevelConfiguration.txt (format described there).
 using System;
@@ -290,6 +290,7 @@ namespace MadLevelManager
 
         private List<MadLevelIcon> icons = new List<MadLevelIcon>();
         private bool built;
+        internal int pages;
 
         void Start()
         {
@@ -312,6 +313,7 @@ namespace MadLevelManager
             List<MadLevelConfiguration.Level> levels = MadLevel.activeConfiguration.GetLevelsInGroup(configurationGroup);
             int perPage = Math.Max(1, gridWidth * gridHeight);
             int width = Math.Max(1, gridWidth);
+            pages = (levels.Count + perPage - 1) / perPage;
             for (int i = 0; i < levels.Count; i++)
             {
                 MadLevelConfiguration.Level level = levels[i];
@@ -404,10 +406,36 @@ namespace MadLevelManager
         public string text = "";
     }
 
-    /// <summary>The draggable grid's state: whether it is being dragged or still moving.</summary>
+    /// <summary>
+    /// Swipes the pages of the grid layout on its object: a one-finger drag moves them along x, and on
+    /// release they slide to the nearest page. Its state says whether it is being dragged or still moving.
+    /// </summary>
     public class MadDragStopDraggable : MonoBehaviour
     {
         public bool dragging;
         public bool animating;
+        private float lastX;
+
+        void Update()
+        {
+            if (Input.touchCount == 1)
+            {
+                Touch touch = Input.touches[0];
+                float x = Camera.main.ScreenToWorldPoint(touch.position).x;
+                if (touch.phase == TouchPhase.Began) dragging = true;
+                else if (dragging) transform.position += new Vector3(x - lastX, 0f, 0f);
+                lastX = x;
+                if (touch.phase == TouchPhase.Ended) { dragging = false; animating = true; }
+            }
+            if (animating)
+            {
+                MadLevelGridLayout grid = GetComponent<MadLevelGridLayout>();
+                float page = grid.gridWidth * grid.cellWidth, at = transform.position.x, step = 4f * page * Time.deltaTime;
+                float target = -Math.Min(Math.Max(0, (float)Math.Round(-at / page)), grid.pages - 1) * page;
+                at = Math.Abs(target - at) <= step ? target : at + Math.Sign(target - at) * step;
+                transform.position = new Vector3(at, transform.position.y, transform.position.z);
+                animating = at != target;
+            }
+        }
     }
 }

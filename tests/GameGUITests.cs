@@ -33,14 +33,17 @@ public class GameGUITests
 	{
 		return ts.Where(t => Open(ts, t)).GroupBy(t => t.name).First(g => g.Count() == 2).ToArray();
 	}
+	// Nothing covers it on the screen: a click at its screen point reaches it.
+	static bool Seen(GameObject t) { return Host.ObjectAt(Host.ScreenPoint(t).Value) == t; }
 	static void Face(GameObject t, string name) { t.name = name; S(t).mytag = name; }
 
 	[Fact]
 	public void BlockedTileSleeps()
 	{
 		List<GameObject> ts = Level(0);
-		Host.Click(At(ts, 1, 1, 0));
-		Host.Click(At(ts, 0, 2, 0));
+		GameObject[] blocked = ts.Where(t => !Open(ts, t) && Seen(t)).Take(2).ToArray();
+		Host.Click(blocked[0]);
+		Host.Click(blocked[1]);
 		Assert.Null(GameGUI.selectedtile);
 		Assert.Equal(2, GameGUI.sleepingCounter);
 		Assert.Equal(new[] { "Sound sleeping", "Sound sleeping" }, Host.Reports);
@@ -126,7 +129,8 @@ public class GameGUITests
 	{
 		List<GameObject> ts = Level(6, "GameScene3D");
 		Func<GameObject, string> face = t => t.name.Substring(0, t.name.Length - 2);
-		GameObject a = ts[0], b = ts.First(t => face(t) != face(a)), b2 = ts.First(t => t != b && face(t) == face(b));
+		GameObject[] seen = ts.Where(Seen).ToArray();
+		GameObject b = seen.First(t => seen.Count(o => face(o) == face(t)) > 1), a = seen.First(t => face(t) != face(b)), b2 = seen.First(t => t != b && face(t) == face(b));
 		Host.Click(a);
 		Host.Click(b);
 		Assert.Same(b, GameGUI.selectedtile);

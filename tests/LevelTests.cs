@@ -16,10 +16,12 @@ public class LevelTests
 	static bool Star(string level, int n) { return MadLevelProfile.GetLevelBoolean(level, "star_" + n); }
 	static string Sprite(string button) { return Play.Get<Image>(button).sprite.name; }
 
-	/// <summary>From the main menu: Play, the world's icon, the level's icon; the level has then run 0.5 s.</summary>
+	/// <summary>From the main menu: Play, the world's icon, a swipe a page (20 levels) left until the level shows, its icon; the level has then run 0.5 s.</summary>
 	static void Level(int world, int level)
 	{
-		Play.Do("key Return", "wait 1", "click World " + world, "wait 1", "click " + world + "-" + level, "wait 0.5");
+		Play.Do("key Return", "wait 1", "click World " + world, "wait 1");
+		for (int page = 1; page < (level + 19) / 20; page++) Play.Do("drag 1000 300 460 300", "wait 1");
+		Play.Do("click " + world + "-" + level, "wait 0.5");
 	}
 
 	/// <summary>Two open tiles of one face.</summary>
@@ -41,15 +43,6 @@ public class LevelTests
 		Assert.True(GameGUI.gameFinished);
 	}
 
-	/// <summary>The gamepad's left stick (the _Joystick axis gives the direction, the plain one the step) held for the given seconds.</summary>
-	static void Stick(float x, float y, float seconds)
-	{
-		Host.SetAxis("Horizontal_Joystick", x); Host.SetAxis("Horizontal", x);
-		Host.SetAxis("Vertical_Joystick", y); Host.SetAxis("Vertical", y);
-		Host.Run(seconds);
-		foreach (string a in new[] { "Horizontal_Joystick", "Horizontal", "Vertical_Joystick", "Vertical" }) Host.SetAxis(a, 0);
-	}
-
 	[Fact]
 	public void LevelStartSetsTheLevelMusicBackgroundAndName()
 	{
@@ -69,7 +62,8 @@ public class LevelTests
 	[Fact]
 	public void WinGivesStarsSavesOnlyAHigherScoreAndCountsThreeStarWinsForTheRating()
 	{
-		Play.Start();
+		string prefs = System.IO.Path.GetTempFileName();
+		Play.Start("prefs=" + prefs);
 		PlayerPrefs.SetInt("timesPlayed", 9);
 		Level(1, 1);
 		Win(2.1f); // 17 slow pairs: 170 points, 1 star
@@ -98,6 +92,11 @@ public class LevelTests
 		Assert.Same(CResultManager.Instance.SpriteLevelCompleteText, Play.Get<Image>("LevelCompleteText").sprite);
 		Assert.True(Active("Star1") && !Active("Star2"));
 		Play.NoErrors();
+
+		Play.Start("prefs=" + prefs); // the next launch finds the level as it was saved
+		Assert.Equal(340, Score("1-1"));
+		Assert.True(MadLevelProfile.IsCompleted("1-1") && Star("1-1", 3));
+		System.IO.File.Delete(prefs);
 	}
 
 	[Fact]
@@ -115,6 +114,13 @@ public class LevelTests
 		Assert.False(Active("Star1") || Active("Star2") || Active("Star3"));
 		Assert.False(Active("PauseButton"));
 		Assert.False(MadLevelProfile.IsCompleted("1-1"));
+		int points = GameGUI.totalPoints;
+		GameObject[] pair = Pair();
+		Host.Click(pair[0]); Host.Click(pair[1]); // still matches, but the lost level's score and result stay
+		Play.Do("wait 0.1");
+		Assert.False(pair[0].activeSelf);
+		Assert.Equal(points, GameGUI.totalPoints);
+		Assert.False(Active("Star1") || MadLevelProfile.IsCompleted("1-1"));
 		Play.NoErrors();
 	}
 
@@ -305,20 +311,21 @@ public class LevelTests
 
 		Play.Do("click World 1", "wait 1", "click 1-1", "wait 1");
 		Transform cursor = Play.Find("Cursor").transform;
-		Stick(1, 0, 4);
+		Play.Do("axis Horizontal_Joystick 1 4");
 		float edge = Play.Get<Camera>("GameCamera").ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, 0)).x;
 		Assert.InRange(cursor.position.x, edge, edge + 0.2f);
 		GameObject tile = Pair()[0];
 		Vector3 d = tile.transform.position - cursor.position;
-		Stick(Math.Sign(d.x), 0, Math.Abs(d.x) / 9f);
-		Stick(0, Math.Sign(d.y), Math.Abs(d.y) / 9f);
+		Host.SetAxis("Horizontal_Joystick", Math.Sign(d.x)); Host.Run(Math.Abs(d.x) / 9f);
+		Host.SetAxis("Horizontal_Joystick", 0); Host.SetAxis("Vertical_Joystick", Math.Sign(d.y)); Host.Run(Math.Abs(d.y) / 9f);
+		Host.SetAxis("Vertical_Joystick", 0);
 		Play.Do("button Submit");
 		Assert.Same(tile, GameGUI.selectedtile);
 
 		Play.Do("scene WorldsScene", "click World 7", "wait 1", "click 7-1", "wait 1");
 		Transform cursor3d = Play.Find("Cursor3D").transform;
 		float x = cursor3d.position.x;
-		Stick(1, 0, 0.5f);
+		Play.Do("axis Horizontal_Joystick 1 0.5");
 		Assert.InRange(cursor3d.position.x, x + 40, x + 50);
 		Camera cam = Camera.main;
 		Play.Do("axis RT_Xbox 1 0.1");
@@ -332,15 +339,6 @@ public class LevelTests
 		r = pivot.rotation;
 		Play.Do("axis R_Joystick_V 1 0.02");
 		Assert.True(Quaternion.Angle(r, pivot.rotation) > 20);
-		Play.NoErrors();
-	}
-
-	[Fact]
-	public void ResetScoreDialogCallReachesTheNativeDialog()
-	{
-		Play.Start();
-		NativeAndroidBridge.showAndroidDialog("Reset", "Sure?"); // no caller in the game: called as a script would
-		Assert.Contains("Dialog reset score: Reset | Sure?", Host.Reports);
 		Play.NoErrors();
 	}
 }

@@ -456,17 +456,23 @@ public class GameGUI : MonoBehaviour
     }
 
     /// <summary>
-    /// The level is won when no tile or cube is left.
+    /// The level is won when no tile or cube is left while it is played.
     /// </summary>
     public void checkPuzzleTilesWon()
     {
-        if (!tiles.Exists(t => t && t.activeSelf))
+        if (Playing() && !tiles.Exists(t => t && t.activeSelf))
         {
             showWin = true;
         }
     }
 
     // ---------------------------------------------------------------- score
+
+    // The score and the win count only while the level is played: not once it is finished or its time ran out.
+    static bool Playing()
+    {
+        return gamePlaying && !gameFinished && !timedOut;
+    }
 
     /// <summary>
     /// Keeps the seconds since the previous tile click and starts counting again.
@@ -482,6 +488,10 @@ public class GameGUI : MonoBehaviour
     /// </summary>
     public void updateScore()
     {
+        if (!Playing())
+        {
+            return;
+        }
         totalPoints += pairPoints;
         if (secondsBetweenClicks < quickPairSeconds)
         {

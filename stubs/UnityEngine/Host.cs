@@ -40,6 +40,8 @@ namespace UnityEngine
 		public static void Report(string line) { Reports.Add(line); Output?.Invoke(line); }
 		internal static void Log(string line) { Logs.Add(line); Output?.Invoke(line); }
 		internal static void Error(string line) { Errors.Add(line); Log(line); }
+		/// <summary>Logs a script's exception as Unity does, and keeps it in Errors.</summary>
+		internal static void Error(Exception ex, string where) { Error(ex.GetType().Name + ": " + ex.Message + " (" + where + ")\n" + ex.StackTrace); }
 
 		internal static void Register(GameObject go) { objects.Add(go); }
 		/// <summary>The scene's object of that name, an active one first, else an inactive one.</summary>
@@ -121,7 +123,7 @@ namespace UnityEngine
 				object r = m.Invoke(mb, null);
 				if (r is IEnumerator e && method != "Awake") StartCoroutine(mb, e);
 			}
-			catch (TargetInvocationException ex) { Error(ex.InnerException.GetType().Name + ": " + ex.InnerException.Message + " (" + mb.GetType().Name + "." + method + ")\n" + ex.InnerException.StackTrace); }
+			catch (TargetInvocationException ex) { Error(ex.InnerException, mb.GetType().Name + "." + method); }
 		}
 
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
@@ -142,7 +144,7 @@ namespace UnityEngine
 				IEnumerator top = co.stack.Peek();
 				bool more;
 				try { more = top.MoveNext(); }
-				catch (Exception ex) { Error(ex.GetType().Name + ": " + ex.Message + " (coroutine)\n" + ex.StackTrace); co.done = true; return; }
+				catch (Exception ex) { Error(ex, "coroutine"); co.done = true; return; }
 				if (!more) { co.stack.Pop(); continue; }
 				object y = top.Current;
 				if (y is WaitForSeconds w) { co.waitUntil = time + w.seconds; return; }
@@ -355,40 +357,40 @@ namespace UnityEngine
 		public static void SetAxis(string name, float value) { Input.axes[name] = value; }
 		public static void MouseDown(int button) { Input.pendingMouseDown.Add(button); }
 		public static void MouseUp(int button) { Input.pendingMouseUp.Add(button); }
-		public static Vector3 MousePosition { get { return Input.mousePosition; } set { Input.mousePosition = value; } }
 		public static string[] JoystickNames { get { return Input.joystickNames; } set { Input.joystickNames = value ?? new string[0]; } }
 		/// <summary>Touches seen during the next frame only.</summary>
 		public static void SetTouches(params Touch[] touches) { Input.pendingTouches = touches; }
 
-		/// <summary>A mouse press and release on the object at its screen point: two frames.</summary>
+		/// <summary>A mouse press and release at the object's screen point: what lies there gets it, as a user's click would.</summary>
 		public static void Click(GameObject target)
 		{
-			Vector3? p = ScreenPoint(target);
-			if (p.HasValue) Input.mousePosition = p.Value;
-			mouseTarget = target; mousePhase = "down"; MouseDown(0);
-			Frame();
-			mouseTarget = target; mousePhase = "up"; MouseUp(0);
-			Frame();
+			Vector3 p = ScreenPoint(target) ?? new Vector3(-1f, -1f, 0f);
+			Press(new Vector3(p.x, p.y, 0f), false);
 		}
 
 		/// <summary>A tap at a screen point: a touch, a mouse press and release on what lies under it, and a GUI tap.</summary>
-		public static void Tap(float x, float y)
+		public static void Tap(float x, float y) { Press(new Vector3(x, y, 0f), true); }
+
+		private static void Press(Vector3 p, bool touch)
 		{
-			Vector3 p = new Vector3(x, y, 0f);
 			Input.mousePosition = p;
 			GameObject target = ObjectAt(p);
 			mouseTarget = target; mousePhase = "down"; MouseDown(0);
-			SetTouches(new Touch { fingerId = 0, position = p, phase = TouchPhase.Began });
+			if (touch) SetTouches(new Touch { fingerId = 0, position = p, phase = TouchPhase.Began });
 			Frame();
 			mouseTarget = target; mousePhase = "up"; MouseUp(0);
-			SetTouches(new Touch { fingerId = 0, position = p, phase = TouchPhase.Ended });
-			guiTap = new Vector2(x, Screen.height - y);
+			if (touch)
+			{
+				SetTouches(new Touch { fingerId = 0, position = p, phase = TouchPhase.Ended });
+				guiTap = new Vector2(p.x, Screen.height - p.y);
+			}
 			Frame();
 		}
 
-		/// <summary>The object whose collider lies under a screen point, seen through any active camera.</summary>
+		/// <summary>The object whose collider lies under a screen point (none off the screen), seen through any active camera.</summary>
 		public static GameObject ObjectAt(Vector3 screenPoint)
 		{
+			if (screenPoint.x < 0f || screenPoint.y < 0f || screenPoint.x > Screen.width || screenPoint.y > Screen.height) return null;
 			foreach (Camera cam in Cameras())
 				if (Physics.Raycast(cam.ScreenPointToRay(screenPoint), out RaycastHit hit)) return hit.collider.gameObject;
 			return null;
@@ -419,7 +421,7 @@ namespace UnityEngine
 			mouseTarget = null; mousePhase = null;
 			if (target == null || !target.activeInHierarchy) return;
 			if (phase == "down") { target.SendMessage("OnMouseEnter"); target.SendMessage("OnMouseDown"); }
-			else { target.SendMessage("OnMouseUp"); target.SendMessage("OnMouseUpAsButton"); target.SendMessage("OnMouseExit"); }
+			else { target.SendMessage("OnMouseUp"); target.SendMessage("OnMouseExit"); }
 		}
 
 		/// <summary>Clears the whole game world, kept objects and PlayerPrefs included (tests start from here).</summary>

@@ -58,8 +58,8 @@ namespace UnityEngine
 		public static void Save()
 		{
 			if (File == null) return;
-			System.IO.File.WriteAllLines(File, values.Select(kv => (kv.Value is int ? "i" : "s") + "\t" + kv.Key + "\t"
-				+ Convert.ToString(kv.Value, CultureInfo.InvariantCulture).Replace("\\", "\\\\").Replace("\n", "\\n")));
+			System.IO.File.WriteAllLines(File, values.Select(kv => (kv.Value is int ? "i" : "s") + "\t" + Escape(kv.Key) + "\t"
+				+ Escape(Convert.ToString(kv.Value, CultureInfo.InvariantCulture))));
 		}
 
 		/// <summary>Reads the prefs that Save wrote to File, if it exists.</summary>
@@ -70,9 +70,16 @@ namespace UnityEngine
 			{
 				string[] p = line.Split('\t');
 				if (p.Length < 3) continue;
-				string text = p[2].Replace("\\n", "\n").Replace("\\\\", "\\");
-				values[p[1]] = p[0] == "i" ? int.Parse(text, CultureInfo.InvariantCulture) : (object)text;
+				string text = Unescape(p[2]);
+				values[Unescape(p[1])] = p[0] == "i" ? int.Parse(text, CultureInfo.InvariantCulture) : (object)text;
 			}
+		}
+
+		// A line of the file holds no tab, newline or carriage return of a key or value: each is written as \t, \n, \r, and \ as \\.
+		private static string Escape(string s) { return s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n").Replace("\r", "\\r"); }
+		private static string Unescape(string s)
+		{
+			return System.Text.RegularExpressions.Regex.Replace(s, @"\\(.)", m => m.Groups[1].Value switch { "t" => "\t", "n" => "\n", "r" => "\r", var c => c });
 		}
 	}
 
@@ -185,7 +192,14 @@ namespace UnityEngine
 		public static bool GetMouseButton(int button) { return mouseHeld.Contains(button) || mouseDown.Contains(button); }
 		public static bool GetMouseButtonDown(int button) { return mouseDown.Contains(button); }
 		public static bool GetMouseButtonUp(int button) { return mouseUp.Contains(button); }
-		public static float GetAxis(string name) { return axes.TryGetValue(name, out float v) ? v : 0f; }
+		public static float GetAxis(string name)
+		{
+			float v = axes.TryGetValue(name, out float a) ? a : 0f;
+			// As in the engine's default input settings, Horizontal and Vertical also read a plugged-in pad's
+			// stick (the game's Horizontal_Joystick and Vertical_Joystick axes): the larger push wins.
+			if ((name == "Horizontal" || name == "Vertical") && joystickNames.Any(n => n != string.Empty) && axes.TryGetValue(name + "_Joystick", out float stick) && Math.Abs(stick) > Math.Abs(v)) v = stick;
+			return v;
+		}
 		public static string[] GetJoystickNames() { return joystickNames; }
 	}
 

@@ -11,22 +11,22 @@ namespace UnityEngine.Events
 
 	public class UnityEvent
 	{
-		private readonly List<UnityAction> listeners = new List<UnityAction>();
 		private readonly List<KeyValuePair<Object, string>> persistent = new List<KeyValuePair<Object, string>>();
-		public void AddListener(UnityAction call) { listeners.Add(call); }
-		public void RemoveListener(UnityAction call) { listeners.Remove(call); }
 		/// <summary>A listener wired in the scene: a method of a component, by name (a clone points at its own copy).</summary>
 		public void AddPersistentListener(Object target, string method) { persistent.Add(new KeyValuePair<Object, string>(target, method)); }
+		/// <summary>Calls each listener; one that throws is logged, as the engine does, and the rest still run.</summary>
 		public void Invoke()
 		{
 			foreach (KeyValuePair<Object, string> p in persistent.ToList())
-				if (p.Key != null) Host.FindMethod(p.Key.GetType(), p.Value).Invoke(p.Key, null);
-			foreach (UnityAction a in listeners.ToList()) a();
+				if (p.Key != null)
+				{
+					try { Host.FindMethod(p.Key.GetType(), p.Value).Invoke(p.Key, null); }
+					catch (System.Reflection.TargetInvocationException ex) { Host.Error(ex.InnerException, p.Key.GetType().Name + "." + p.Value); }
+				}
 		}
 		internal UnityEvent CloneWith(Func<Object, Object> remap)
 		{
 			UnityEvent copy = (UnityEvent)Activator.CreateInstance(GetType());
-			copy.listeners.AddRange(listeners);
 			foreach (KeyValuePair<Object, string> p in persistent) copy.persistent.Add(new KeyValuePair<Object, string>(remap(p.Key), p.Value));
 			return copy;
 		}
