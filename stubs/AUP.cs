@@ -1,5 +1,6 @@
 // Stand-in for the AUP (Android Ultimate Plugin) helpers (namespace AUP): Dispatcher, AUPHolder,
 // Utils, GDPRAdmobCallback, DebugGeography and ConsentStatus.
+// Only the members that the scripts, the other stand-ins or the host call.
 using System;
 using System.Collections.Generic;
 using UnityEngine;

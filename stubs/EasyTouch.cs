@@ -1,15 +1,10 @@
 // Stand-in for the EasyTouch package (global namespace): the two-finger and pinch events the game
 // listens to, SetEnableTwist/SetEnablePinch, instance.zoomInScene/zoomOutScene, and Gesture.
 // The host's pinch is EasyTouch.Pinch(pinchIn, count).
-using UnityEngine;
+// Only the members that the scripts, the other stand-ins or the host call.
 
-public class Gesture
-{
-    public int fingerIndex;
-    public int touchCount;
-    public Vector2 position;
-    public float deltaPinch;
-}
+/// <summary>A gesture's data: the game's handlers read none of it.</summary>
+public class Gesture { }
 
 public class EasyTouch
 {
@@ -21,7 +16,6 @@ public class EasyTouch
     public static event GestureHandler On_PinchEnd;
     public static event GestureHandler On_Cancel2Fingers;
 
-    public static bool enableTwist = true;
     public static bool enablePinch = true;
 
     private static EasyTouch sInstance;
@@ -35,9 +29,9 @@ public class EasyTouch
         }
     }
 
+    /// <summary>No twist gesture is raised here: nothing to turn off.</summary>
     public static void SetEnableTwist(bool enable)
     {
-        enableTwist = enable;
     }
 
     public static void SetEnablePinch(bool enable)
@@ -45,16 +39,16 @@ public class EasyTouch
         enablePinch = enable;
     }
 
-    /// <summary>Zooms the scene in: one pinch out of the given size.</summary>
+    /// <summary>Zooms the scene in: one pinch out.</summary>
     public void zoomInScene(float delta)
     {
-        RaisePinch(false, delta);
+        RaisePinch(false);
     }
 
-    /// <summary>Zooms the scene out: one pinch in of the given size.</summary>
+    /// <summary>Zooms the scene out: one pinch in.</summary>
     public void zoomOutScene(float delta)
     {
-        RaisePinch(true, delta);
+        RaisePinch(true);
     }
 
     /// <summary>
@@ -63,25 +57,19 @@ public class EasyTouch
     /// </summary>
     public static void Pinch(bool pinchIn, int count)
     {
-        Raise(On_TouchStart2Fingers, 0f);
-        for (int i = 0; i < count; i++) RaisePinch(pinchIn, 1f);
-        Raise(On_PinchEnd, 0f);
+        Raise(On_TouchStart2Fingers);
+        for (int i = 0; i < count; i++) RaisePinch(pinchIn);
+        Raise(On_PinchEnd);
     }
 
-    private static void RaisePinch(bool pinchIn, float delta)
+    private static void RaisePinch(bool pinchIn)
     {
         if (!enablePinch) return;
-        if (pinchIn) Raise(On_PinchIn, -delta);
-        else Raise(On_PinchOut, delta);
+        Raise(pinchIn ? On_PinchIn : On_PinchOut);
     }
 
-    private static void Raise(GestureHandler handler, float deltaPinch)
+    private static void Raise(GestureHandler handler)
     {
-        if (handler == null) return;
-        Gesture gesture = new Gesture();
-        gesture.fingerIndex = 0;
-        gesture.touchCount = 2;
-        gesture.deltaPinch = deltaPinch;
-        handler(gesture);
+        if (handler != null) handler(new Gesture());
     }
 }

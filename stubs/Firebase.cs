@@ -1,4 +1,5 @@
 // Stand-in for Firebase Analytics (namespace Firebase.Analytics): events are reported to the host.
+// Only the members that the scripts, the other stand-ins or the host call.
 using UnityEngine;
 
 namespace Firebase.Analytics

@@ -1,5 +1,6 @@
 // Stand-in for the Google Mobile Ads plugin (namespaces GoogleMobileAds, GoogleMobileAds.Api):
 // a plain interstitial that loads at once and reports to the host; no ad service.
+// Only the members that the scripts, the other stand-ins or the host call.
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,9 +1,8 @@
 // Stand-in for the Google Play Games plugin (namespaces GooglePlayGames, GooglePlayGames.BasicApi):
 // a plain platform that reports to the host; it does not rebuild Google's service.
-// Tests: PlayGamesPlatform.AuthenticateSucceeds decides sign-in; PlayGamesPlatform.ReportedProgress
-// holds the last progress reported per achievement id.
+// Tests: PlayGamesPlatform.AuthenticateSucceeds decides sign-in.
+// Only the members that the scripts, the other stand-ins or the host call.
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
@@ -53,9 +52,6 @@ namespace GooglePlayGames
         /// <summary>Whether Authenticate succeeds (a test sets it).</summary>
         public static bool AuthenticateSucceeds = true;
 
-        /// <summary>Progress reported per achievement id.</summary>
-        public static readonly Dictionary<string, double> ReportedProgress = new Dictionary<string, double>();
-
         public static bool DebugLogEnabled;
 
         private static PlayGamesPlatform sInstance;
@@ -85,11 +81,10 @@ namespace GooglePlayGames
             return Instance;
         }
 
-        /// <summary>For tests: forgets the instance and the reported progress, and lets sign-in succeed.</summary>
+        /// <summary>For tests: forgets the instance and lets sign-in succeed.</summary>
         public static void Reset()
         {
             sInstance = null;
-            ReportedProgress.Clear();
             AuthenticateSucceeds = true;
             DebugLogEnabled = false;
         }
@@ -109,7 +104,6 @@ namespace GooglePlayGames
 
         public void ReportProgress(string achievementID, double progress, Action<bool> callback)
         {
-            ReportedProgress[achievementID] = progress;
             Host.Report("Achievement " + achievementID + " " + progress.ToString(CultureInfo.InvariantCulture));
             if (callback != null) callback(true);
         }

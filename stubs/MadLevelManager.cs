@@ -172,16 +172,6 @@ namespace MadLevelManager
             SceneManager.LoadScene(sceneName);
         }
 
-        /// <summary>For tests: forgets the loaded level and rereads the configuration on next use.</summary>
-        public static void Reset()
-        {
-            arg = "";
-            lastPlayedLevelName = null;
-            currentLevelName = null;
-            pendingScene = null;
-            configuration = null;
-        }
-
         private static void OnSceneLoaded(Scene scene, LoadSceneMode mode)
         {
             if (pendingScene == null || scene.name != pendingScene)
@@ -201,7 +191,6 @@ namespace MadLevelManager
         private const string CompletedKey = "@completed";
 
         public static void SetLocked(string levelName, bool locked) { SetLevelBoolean(levelName, LockedKey, locked); }
-        public static bool IsLocked(string levelName) { return GetLevelBoolean(levelName, LockedKey); }
         public static void SetCompleted(string levelName, bool completed) { SetLevelBoolean(levelName, CompletedKey, completed); }
         public static bool IsCompleted(string levelName) { return GetLevelBoolean(levelName, CompletedKey); }
 
@@ -333,8 +322,6 @@ namespace MadLevelManager
                 icon.levelName = level.name;
                 icon.levelSceneName = level.sceneName;
                 icon.levelArguments = level.arguments;
-                icon.levelGroup = configurationGroup;
-                icon.levelIndex = i;
                 if (icon.levelNumber != null)
                     icon.levelNumber.text = (i + 1).ToString(CultureInfo.InvariantCulture);
 
@@ -355,14 +342,6 @@ namespace MadLevelManager
             }
             return first;
         }
-
-        public MadLevelIcon[] GetAllIcons()
-        {
-            List<MadLevelIcon> alive = new List<MadLevelIcon>();
-            foreach (MadLevelIcon icon in icons)
-                if (icon != null) alive.Add(icon);
-            return alive.ToArray();
-        }
     }
 
     /// <summary>
@@ -375,8 +354,6 @@ namespace MadLevelManager
         public string levelName;
         public string levelSceneName;
         public string levelArguments;
-        public int levelGroup;
-        public int levelIndex;
 
         private bool pressed;
 

@@ -1,5 +1,6 @@
 // Stand-in for the Vungle SDK's Unity class (global namespace): loading makes a placement playable
 // at once, playing it reports to the host and makes it unplayable until loaded again.
+// Only the members that the scripts, the other stand-ins or the host call.
 using System;
 using UnityEngine;
 

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 using Java = com.gigadrillgames.androidplugin.gdpradmob.GDPRAdmobPlugin;
 
-/// <summary>Issue 6: the consent flow (main menu buttons, consent demo screens, ad providers, npa on IOS).</summary>
+/// <summary>The consent flow (main menu buttons, consent demo screens, ad providers, npa on IOS).</summary>
 public class ConsentTests
 {
 	static bool Active(string name) { return Play.Find(name).activeSelf; }
@@ -112,10 +112,9 @@ public class ConsentTests
 		Play.Do("click NextDemoButton", "click LearnMoreButton", "wait 0.1");
 		Assert.True(Active("AdProviderDetailsPanel"));
 		Assert.False(Active("CustomConsentPanel"));
-		Transform list = Play.Find("ProviderList").transform;
-		Assert.Equal(3, list.childCount);
 		Assert.Equal(new[] { "Example Ads Network", "Sample Analytics Co.", "Demo Mediation Ltd." },
-			Enumerable.Range(0, 3).Select(i => list.GetChild(i).GetComponentInChildren<Text>().text));
+			Enumerable.Range(0, 3).Select(i => Play.Find("AdProvider " + i).transform.Find("ProviderName").GetComponent<Text>().text));
+		Assert.Null(Play.Find("AdProvider 3"));
 		Play.Do("click AdProvider 1");
 		Assert.Contains("OpenURL https://analytics.example.com/policy", Host.Reports);
 		// HidePrevPanel hides the panel shown before: the details panel.

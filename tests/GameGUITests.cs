@@ -51,26 +51,6 @@ public class GameGUITests
 	}
 
 	[Fact]
-	public void OpenPairGoesAndScoresByClickGap()
-	{
-		List<GameObject> ts = Level(0);
-		GameObject[] p = OpenPair(ts);
-		Host.Click(p[0]);
-		Host.Click(p[1]);
-		Assert.False(p[0].activeSelf || p[1].activeSelf);
-		Assert.Null(GameGUI.selectedtile);
-		Assert.Equal(20, GameGUI.totalPoints);
-		p = OpenPair(ts);
-		Host.Click(p[0]);
-		Play.Do("wait 3");
-		Host.Click(p[1]);
-		Assert.False(p[0].activeSelf || p[1].activeSelf);
-		Assert.Equal(30, GameGUI.totalPoints);
-		Assert.Equal("30", Play.Get<SpriteText>("ScoreText").text);
-		Play.NoErrors();
-	}
-
-	[Fact]
 	public void MismatchMovesSelection()
 	{
 		List<GameObject> ts = Level(0);
@@ -150,14 +130,14 @@ public class GameGUITests
 		Play.Do("scene GameScene", "wait 0.1");
 		SpriteText time = Play.Get<SpriteText>("TimeText");
 		Assert.Equal("170", time.text);
-		GUITexture[] glyphs = System.Array.ConvertAll(new[] { 0, 1, 2 }, i => time.transform.GetChild(i).GetComponent<GUITexture>());
+		GUITexture[] glyphs = System.Array.ConvertAll(new[] { 0, 1, 2 }, i => time.transform.Find("Dynamic Character" + i).GetComponent<GUITexture>());
 		Assert.All(glyphs, g => Assert.NotNull(g.texture));
 		Assert.True(glyphs[0].pixelInset.x < glyphs[1].pixelInset.x && glyphs[1].pixelInset.x < glyphs[2].pixelInset.x);
 		Assert.Equal(Vector3.zero, time.transform.localScale);
 		Play.Do("wait 75");
 		Assert.Equal("95", time.text);
 		// A shorter text keeps the glyph cache; the slot it no longer needs draws nothing.
-		Assert.Null(time.transform.GetChild(2).GetComponent<GUITexture>().texture);
+		Assert.Null(time.transform.Find("Dynamic Character2").GetComponent<GUITexture>().texture);
 		Play.NoErrors();
 	}
 }

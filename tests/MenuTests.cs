@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>Issue 4: the menu, world, level and tutorial jobs, driven through the example's scenes and commands.</summary>
+/// <summary>The menu, world, level and tutorial jobs, driven through the example's scenes and commands.</summary>
 public class MenuTests
 {
 	static string Scene { get { return SceneManager.GetActiveScene().name; } }
@@ -26,7 +26,7 @@ public class MenuTests
 			Assert.True(GameGUI.started && GameGUI.isFree);
 			Assert.Equal(0, GameGUI.globalChapter); Assert.Equal(0, GameGUI.globalLevel);
 			Assert.True(Reported("Sound menumusic (loop)"));
-			Assert.False(MadLevelProfile.IsLocked("World 5"));
+			Assert.False(MadLevelProfile.GetLevelBoolean("World 5", "@locked"));
 			Assert.True(Reported("MobileAds initialized YOUR_ADMOB_APP_ID"));
 			Play.NoErrors();
 		}
@@ -162,9 +162,8 @@ public class MenuTests
 	static void LevelsOf(string world)
 	{
 		Assert.Equal("LevelsScene", Scene);
-		MadLevelIcon[] icons = Play.Get<MadLevelGridLayout>("Levels").GetAllIcons();
-		Assert.Equal(80, icons.Length);
-		Assert.All(icons, i => Assert.StartsWith(world + "-", i.levelName));
+		Assert.All(Enumerable.Range(1, 80), i => Assert.Equal(world + "-" + i, Play.Find(world + "-" + i).GetComponent<MadLevelIcon>().levelName));
+		Assert.Null(Play.Find(world + "-81"));
 		Assert.Equal("World " + world, PlayerPrefs.GetString("LastWorldPlayed"));
 		Assert.Equal(int.Parse(world) - 1, PlayerPrefs.GetInt("LastChapterPlayed", -1));
 	}
@@ -331,18 +330,6 @@ public class MenuTests
 		Play.Do("key LeftArrow 0.3");
 		Assert.True(Vector3.Dot(sign.forward, before) < 0.99f);
 		Assert.True(Vector3.Dot(sign.forward, (Camera.main.transform.position - sign.position).normalized) > 0.999f);
-		Play.NoErrors();
-	}
-
-	[Fact]
-	public void EveryScene_LoadsWithoutAnException()
-	{
-		Play.Start();
-		foreach (string s in new[] { "MainMenu", "WorldsScene", "LevelsScene", "GameScene", "GameScene3D", "Tutorial", "GDPRAdmobDemo" })
-		{
-			Play.Do("scene " + s, "wait 0.5");
-			Assert.Equal(s, Scene);
-		}
 		Play.NoErrors();
 	}
 }

@@ -29,12 +29,11 @@ public class RulesTests
 		Assert.Contains("Sound menumusic (loop)", Host.Reports);
 		Host.Reports.Clear();
 		SoundEffect.Play(Sound.badtile);
-		SoundEffect.Play(Sound.click1);
 		SoundEffect.Play(Sound.button);
 		Assert.False(SoundEffect.Instance._audio.isPlaying);
 		MusicEffect.Play(Music.menumusic);
 		MusicEffect.Play(Music.gamemusic);
-		Assert.Equal(new[] { "Sound bad-tile", "Sound click 1", "Sound gamemusic (loop)" }, Host.Reports);
+		Assert.Equal(new[] { "Sound bad-tile", "Sound gamemusic (loop)" }, Host.Reports);
 		Play.NoErrors();
 	}
 

@@ -15,7 +15,8 @@ public static class Play
 		GDPRController.userInEU = false; GDPRController.consentUserStatus = 0;
 		foreach (string id in VungleScript.placementIdList) VungleScript.placements[id] = false;
 		Localization.setLanguageCode("none");
-		MadLevelManager.MadLevel.Reset();
+		MadLevelManager.MadLevel.arguments = "";
+		MadLevelManager.MadLevel.lastPlayedLevelName = MadLevelManager.MadLevel.currentLevelName = null;
 		Game.Start(args);
 	}
 

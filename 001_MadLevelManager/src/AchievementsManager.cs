@@ -26,9 +26,6 @@ public class AchievementsManager : MonoBehaviour {
 	/// </summary>
 	public void CheckWorldsAchievements() {
 		int chapter = GameGUI.globalChapter;
-		if (chapter < 0 || chapter >= worldAchievements.Length) {
-			return;
-		}
 
 		for (int level = 1; level <= LEVELS_PER_WORLD; level++) {
 			if (!MadLevelProfile.IsCompleted((chapter + 1) + "-" + level)) {

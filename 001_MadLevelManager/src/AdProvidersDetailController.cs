@@ -24,16 +24,10 @@ public class AdProvidersDetailController : MonoBehaviour {
 	/// </summary>
 	public void PopulateAdProviderList() {
 		foreach (GameObject row in rows) {
-			if (row != null) {
-				row.SetActive(false);
-				Destroy(row);
-			}
+			row.SetActive(false);
+			Destroy(row);
 		}
 		rows.Clear();
-
-		if (adProviders == null || rowTemplate == null) {
-			return;
-		}
 
 		for (int i = 0; i < adProviders.Length; i++) {
 			GameObject row = (GameObject)Instantiate(rowTemplate);
@@ -41,10 +35,7 @@ public class AdProvidersDetailController : MonoBehaviour {
 			row.transform.SetParent(content, false);
 			row.SetActive(true);
 
-			AdProviderController adProviderController = row.GetComponent<AdProviderController>();
-			if (adProviderController != null) {
-				adProviderController.SetData(adProviders[i]);
-			}
+			row.GetComponent<AdProviderController>().SetData(adProviders[i]);
 			rows.Add(row);
 		}
 	}

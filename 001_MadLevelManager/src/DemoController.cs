@@ -11,15 +11,11 @@ public class DemoController : MonoBehaviour {
 	/// Hides the current page and shows the next; on the last page it does nothing.
 	/// </summary>
 	public void nextPage() {
-		if (pages == null || currentPage >= pages.Length - 1) {
+		if (currentPage >= pages.Length - 1) {
 			return;
 		}
-		if (pages[currentPage] != null) {
-			pages[currentPage].SetActive(false);
-		}
+		pages[currentPage].SetActive(false);
 		currentPage++;
-		if (pages[currentPage] != null) {
-			pages[currentPage].SetActive(true);
-		}
+		pages[currentPage].SetActive(true);
 	}
 }

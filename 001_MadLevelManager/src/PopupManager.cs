@@ -53,17 +53,13 @@ public class PopupManager : MonoBehaviour {
 
 		if(fromStart) return;
 
-		// The exit button removes itself outside the exit-button version, and the achievements
-		// button may be gone too, so each is checked first.
 		enableCollider(btnExit, !enable);
 		enableCollider(btnPlay, !enable);
 		enableCollider(btnAchievemnents, !enable);
 	}
 
 	void enableCollider(GameObject button, bool enable){
-		if(button && button.GetComponent<Collider>()){
-			button.GetComponent<Collider>().enabled = enable;
-		}
+		button.GetComponent<Collider>().enabled = enable;
 	}
 
 	void Update () {

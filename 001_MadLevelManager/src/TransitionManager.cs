@@ -41,8 +41,6 @@ public class TransitionManager : MonoBehaviour {
 	void LoadPendingScene() {
 		string name = sceneToLoad;
 		sceneToLoad = null;
-		if (!string.IsNullOrEmpty(name)) {
-			SceneManager.LoadScene(name);
-		}
+		SceneManager.LoadScene(name);
 	}
 }

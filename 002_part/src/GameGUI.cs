@@ -107,14 +107,8 @@ public class GameGUI : MonoBehaviour
 
         if (globalChapter > 5)
         {
-            if (Camera.main)
-            {
-                originalFOV = Camera.main.fieldOfView;
-            }
-            if (cameraControl)
-            {
-                cameraControl.ResetCamera(Vector3.zero);
-            }
+            originalFOV = Camera.main.fieldOfView;
+            cameraControl.ResetCamera(Vector3.zero);
         }
         ShowTimeAndScore();
     }
@@ -313,9 +307,7 @@ public class GameGUI : MonoBehaviour
     static void SetFace2d(GameObject tile, string face)
     {
         tile.name = "tile_" + face;
-        TilesScript tilesScript = tile.GetComponent<TilesScript>();
-        tilesScript.mytag = tile.name;
-        tilesScript.tile = System.Array.IndexOf(suits, face.Substring(0, face.IndexOf('_'))) * 9 + int.Parse(face.Substring(face.IndexOf('_') + 1)) - 1;
+        tile.GetComponent<TilesScript>().mytag = tile.name;
     }
 
     /// <summary>

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// On-screen joystick of the 3D level: a touch that begins inside area is followed, and the angle
+/// On-screen joystick of the 3D level: a touch that begins in the bottom-left quarter of the screen is followed, and the angle
 /// of its drag from where it began is read by CameraRelativeControlExt.
 /// </summary>
 public class JoystickCircle : MonoBehaviour
@@ -32,25 +32,10 @@ public class JoystickCircle : MonoBehaviour
     /// </summary>
     public float movementTheshold = 0.1f;
 
-    /// <summary>
-    /// Touch area in screen pixels, origin bottom left. An empty rect becomes the bottom-left
-    /// quarter of the screen at Start.
-    /// </summary>
-    public Rect area;
-
     private Vector2 startPosition;
-
-    void Start()
-    {
-        if (area.width <= 0 || area.height <= 0)
-        {
-            area = new Rect(0, 0, Screen.width * 0.5f, Screen.height * 0.5f);
-        }
-    }
 
     void Update()
     {
-        bool followedFingerSeen = false;
         Touch[] touches = Input.touches;
 
         for (int i = 0; i < touches.Length; i++)
@@ -59,19 +44,17 @@ public class JoystickCircle : MonoBehaviour
 
             if (lastFingerId == -1)
             {
-                if (touch.phase == TouchPhase.Began && area.Contains(touch.position))
+                if (touch.phase == TouchPhase.Began && new Rect(0, 0, Screen.width * 0.5f, Screen.height * 0.5f).Contains(touch.position))
                 {
                     lastFingerId = touch.fingerId;
                     startPosition = touch.position;
                     moveTapTime = Time.time;
                     outputAngleRad = 0f;
                     isResetPreviously = false;
-                    followedFingerSeen = true;
                 }
             }
             else if (touch.fingerId == lastFingerId)
             {
-                followedFingerSeen = true;
                 if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
                 {
                     ResetJoystick();
@@ -85,12 +68,6 @@ public class JoystickCircle : MonoBehaviour
                     }
                 }
             }
-        }
-
-        // A followed finger that is no longer reported has been lifted.
-        if (lastFingerId != -1 && !followedFingerSeen)
-        {
-            ResetJoystick();
         }
     }
 

@@ -46,11 +46,6 @@ public class MusicEffect : MonoBehaviour
     /// </summary>
     public static void Play(Music musicName)
     {
-        if (Instance == null || Instance._audio == null)
-        {
-            return;
-        }
-
         string clipName = musicName.ToString();
         if (Instance._audio.isPlaying && Instance.currentMusic == clipName)
         {
@@ -80,9 +75,6 @@ public class MusicEffect : MonoBehaviour
     // stop the music
     public static void Stop()
     {
-        if (Instance != null && Instance._audio != null)
-        {
-            Instance._audio.Stop();
-        }
+        Instance._audio.Stop();
     }
 }

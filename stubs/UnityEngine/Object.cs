@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine's object model: Object, GameObject, Component, Behaviour, MonoBehaviour.
 // Objects live in one in-memory scene that the Host (stubs/UnityEngine/Host.cs) runs frame by frame.
+// Only the members that the scripts, the other stand-ins or the host call.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -112,13 +113,7 @@ namespace UnityEngine
 		}
 
 		public T GetComponent<T>() { foreach (Component c in components) if (c is T t) return t; return default(T); }
-		public Component GetComponent(Type type) { foreach (Component c in components) if (type.IsInstanceOfType(c)) return c; return null; }
 		public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
-		public T GetComponentInChildren<T>()
-		{
-			foreach (GameObject go in Hierarchy()) if (go.activeInHierarchy) { T t = go.GetComponent<T>(); if (t != null) return t; }
-			return default(T);
-		}
 
 		internal IEnumerable<GameObject> Hierarchy()
 		{
@@ -154,11 +149,7 @@ namespace UnityEngine
 		public GameObject gameObject { get; internal set; }
 		public Transform transform { get { return gameObject.transform; } }
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
-		public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
-		public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
 		public void SendMessage(string methodName) { gameObject.SendMessage(methodName); }
 	}
 
@@ -204,7 +195,6 @@ namespace UnityEngine
 
 		public void Invoke(string methodName, float time) { Host.invokes.Add(new Host.InvokeEntry { owner = this, method = methodName, due = Time.time + time, repeat = -1f }); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { Host.invokes.Add(new Host.InvokeEntry { owner = this, method = methodName, due = Time.time + time, repeat = repeatRate }); }
-		public void CancelInvoke() { Host.invokes.RemoveAll(e => e.owner == (object)this); }
 		public void CancelInvoke(string methodName) { Host.invokes.RemoveAll(e => e.owner == (object)this && e.method == methodName); }
 		public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine); }
 	}

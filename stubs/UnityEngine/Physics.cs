@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Camera, the colliders and Physics.Raycast: the camera maths from its
 // transform and the screen size, and a ray cast against colliders taken as boxes of their transforms.
+// Only the members that the scripts, the other stand-ins or the host call.
 using System.Linq;
 
 namespace UnityEngine
@@ -10,7 +11,6 @@ namespace UnityEngine
 		public bool orthographic { get; set; }
 		public float orthographicSize { get; set; } = 5f;
 		public float nearClipPlane { get; set; } = 0.3f;
-		public float depth { get; set; }
 
 		/// <summary>The active camera named "Main Camera".</summary>
 		public static Camera main
@@ -71,7 +71,6 @@ namespace UnityEngine
 		public Collider collider { get; internal set; }
 		public Vector3 point { get; internal set; }
 		public float distance { get; internal set; }
-		public Transform transform { get { return collider.transform; } }
 	}
 
 	public static class Physics
@@ -97,14 +96,14 @@ namespace UnityEngine
 					bool miss = false;
 					for (int i = 0; i < 3 && !miss; i++)
 					{
-						float h = Mathf.Abs(half[i]);
-						if (Mathf.Abs(d[i]) < 1e-8f) { if (o[i] < -h || o[i] > h) miss = true; continue; }
+						float h = System.Math.Abs(half[i]);
+						if (System.Math.Abs(d[i]) < 1e-8f) { if (o[i] < -h || o[i] > h) miss = true; continue; }
 						float t1 = (-h - o[i]) / d[i], t2 = (h - o[i]) / d[i];
-						near = Mathf.Max(near, Mathf.Min(t1, t2));
-						far = Mathf.Min(far, Mathf.Max(t1, t2));
+						near = System.Math.Max(near, System.Math.Min(t1, t2));
+						far = System.Math.Min(far, System.Math.Max(t1, t2));
 					}
 					if (miss || near > far || far < 0f) continue;
-					float dist = Mathf.Max(near, 0f);
+					float dist = System.Math.Max(near, 0f);
 					if (dist <= best)
 					{
 						best = dist; found = true;

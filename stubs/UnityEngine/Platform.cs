@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine's Social API (UnityEngine.SocialPlatforms) and its Android bridge
 // (AndroidJavaObject, AndroidJavaClass, AndroidJavaProxy). A Java class is reached as the C# stand-in
 // whose full name is the Java class name.
+// Only the members that the scripts, the other stand-ins or the host call.
 using System;
 using System.Linq;
 using System.Reflection;

@@ -134,7 +134,6 @@ namespace UnityEngine
 		public void Stop() { isPlaying = false; }
 	}
 
-	public class GUIStyle { }
 	public class GUISkin : Object { }
 
 	public static class GUI

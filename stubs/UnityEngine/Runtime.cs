@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine's runtime services: Time, Debug, Screen, Application, PlayerPrefs, Resources
 // and Input. Time moves with the host's frames; screen, platform and input are set by the host.
+// Only the members that the scripts, the other stand-ins or the host call.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -36,7 +37,6 @@ namespace UnityEngine
 		public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
 		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
 		public static string loadedLevelName { get { return Host.activeScene; } }
-		public static bool isPlaying { get { return true; } }
 		public static void OpenURL(string url) { Host.Report("OpenURL " + url); }
 		public static void Quit() { Host.Report("Quit"); }
 	}
@@ -134,7 +134,6 @@ namespace UnityEngine
 	{
 		public int fingerId;
 		public Vector2 position;
-		public Vector2 deltaPosition;
 		public TouchPhase phase;
 	}
 
@@ -186,10 +185,8 @@ namespace UnityEngine
 		public static bool GetKey(KeyCode key) { return held.Contains(key) || down.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
-		public static bool GetButton(string name) { return buttonsHeld.Contains(name) || buttonsDown.Contains(name); }
 		public static bool GetButtonDown(string name) { return buttonsDown.Contains(name); }
 		public static bool GetButtonUp(string name) { return buttonsUp.Contains(name); }
-		public static bool GetMouseButton(int button) { return mouseHeld.Contains(button) || mouseDown.Contains(button); }
 		public static bool GetMouseButtonDown(int button) { return mouseDown.Contains(button); }
 		public static bool GetMouseButtonUp(int button) { return mouseUp.Contains(button); }
 		public static float GetAxis(string name)

@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Transform and RectTransform: a parent/child hierarchy with local
 // position, rotation and scale, and the world values derived from them.
+// Only the members that the scripts, the other stand-ins or the host call.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -57,8 +58,6 @@ namespace UnityEngine
 		private static float Div(float a, float b) { return b == 0f ? a : a / b; }
 
 		public Transform root { get { return _parent == null ? this : _parent.root; } }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
 		public Transform Find(string n)
@@ -91,7 +90,6 @@ namespace UnityEngine
 
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
 		public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
@@ -120,7 +118,6 @@ namespace UnityEngine
 			position += relativeTo == Space.Self ? rotation * translation : translation;
 		}
 
-		public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
 		public void LookAt(Transform target, Vector3 worldUp) { LookAt(target.position, worldUp); }
 		public void LookAt(Vector3 worldPosition, Vector3 worldUp)
 		{

@@ -7,8 +7,6 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.Events
 {
-	public delegate void UnityAction();
-
 	public class UnityEvent
 	{
 		private readonly List<KeyValuePair<Object, string>> persistent = new List<KeyValuePair<Object, string>>();
@@ -45,12 +43,7 @@ namespace UnityEngine.UI
 	public class Text : Graphic { public string text { get; set; } = string.Empty; }
 	public class Canvas : Behaviour { }
 
-	public struct SpriteState
-	{
-		public Sprite highlightedSprite { get; set; }
-		public Sprite pressedSprite { get; set; }
-		public Sprite disabledSprite { get; set; }
-	}
+	public struct SpriteState { }
 
 	public class Selectable : Behaviour
 	{
