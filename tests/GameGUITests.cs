@@ -29,10 +29,6 @@ public class GameGUITests
 		Func<int, int, bool> has = (dc, dd) => ts.Any(o => o.activeSelf && S(o).row == S(t).row && S(o).column == S(t).column + dc && S(o).depth == S(t).depth + dd);
 		return t.activeSelf && !has(0, 1) && !(has(-1, 0) && has(1, 0));
 	}
-	static GameObject[] OpenPair(List<GameObject> ts)
-	{
-		return ts.Where(t => Open(ts, t)).GroupBy(t => t.name).First(g => g.Count() == 2).ToArray();
-	}
 	// Nothing covers it on the screen: a click at its screen point reaches it.
 	static bool Seen(GameObject t) { return Host.ObjectAt(Host.ScreenPoint(t).Value) == t; }
 	static void Face(GameObject t, string name) { t.name = name; S(t).mytag = name; }

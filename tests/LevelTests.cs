@@ -314,9 +314,8 @@ public class LevelTests
 		Assert.InRange(cursor.position.x, edge, edge + 0.2f);
 		GameObject tile = Pair()[0];
 		Vector3 d = tile.transform.position - cursor.position;
-		Host.SetAxis("Horizontal_Joystick", Math.Sign(d.x)); Host.Run(Math.Abs(d.x) / 9f);
-		Host.SetAxis("Horizontal_Joystick", 0); Host.SetAxis("Vertical_Joystick", Math.Sign(d.y)); Host.Run(Math.Abs(d.y) / 9f);
-		Host.SetAxis("Vertical_Joystick", 0);
+		Play.Do(FormattableString.Invariant($"axis Horizontal_Joystick {Math.Sign(d.x)} {Math.Abs(d.x) / 9f}"),
+			FormattableString.Invariant($"axis Vertical_Joystick {Math.Sign(d.y)} {Math.Abs(d.y) / 9f}"));
 		Play.Do("button Submit");
 		Assert.Same(tile, GameGUI.selectedtile);
 

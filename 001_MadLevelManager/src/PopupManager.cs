@@ -63,21 +63,6 @@ public class PopupManager : MonoBehaviour {
 	}
 
 	void Update () {
-		if (Input.GetMouseButtonDown(0)) {
-			Ray ray = GameObject.Find("Main Camera").GetComponent<Camera>().ScreenPointToRay(Input.mousePosition);
-			if (Physics.Raycast(ray,out hit))
-			{
-				if(hit.collider.gameObject.GetComponent<ButtonsCollider>()){
-					buttonSelected = hit.collider.gameObject.GetComponent<ButtonsCollider>();
-					
-					if (buttonSelected.option == ButtonsCollider.idOption.btnYes) {
-						mouseDown = true;
-					}else if (buttonSelected.option == ButtonsCollider.idOption.btnNo){
-						mouseDown = true;						
-					}
-				}
-			}
-		}
 		// As in PopupResetScore, the action fires on release over Yes or No; their colliders are
 		// only on while the popup shows.
 		if (Input.GetMouseButtonUp(0)) {
@@ -88,11 +73,9 @@ public class PopupManager : MonoBehaviour {
 					buttonSelected = hit.collider.gameObject.GetComponent<ButtonsCollider>();
 					
 					if (buttonSelected.option == ButtonsCollider.idOption.btnYes) {
-						mouseDown = false;
 						SoundEffect.Play(Sound.RadioButtonSelected);
 						Application.Quit();
 					}else if (buttonSelected.option == ButtonsCollider.idOption.btnNo){
-						mouseDown = false;
 						enablePopup = false;
 						SoundEffect.Play(Sound.Whoosh);			
 						Invoke("ClosePopupDialog",.3f);					
