@@ -85,5 +85,12 @@ namespace GoogleMobileAds.Api
             if (OnAdOpening != null) OnAdOpening(this, EventArgs.Empty);
             if (OnAdClosed != null) OnAdClosed(this, EventArgs.Empty);
         }
+
+        /// <summary>Releases the ad: it is no longer loaded.</summary>
+        public void Destroy()
+        {
+            loaded = false;
+            Host.Report("Ad destroyed: interstitial");
+        }
     }
 }

@@ -27,26 +27,38 @@ public class ConsentTests
 		Play.Do("click PrivacyButton");
 		Assert.Contains("OpenURL http://www.lanmeza.com/privacy.html", Host.Reports);
 
-		// In the EU: both, privacy at x 60; no form opens by itself while no form was closed with 2.
-		Java.InEU = true;
+		// An answer that comes after the 2 s layout (EU, status unknown) still shows both buttons and the form.
+		AndroidJavaProxy listener = Java.Listener;
+		Java.Listener = null;
 		Play.Do("scene MainMenu", "wait 2.1");
+		Assert.False(Active("ConsentButton"));
+		listener.Invoke("onConsentInfoUpdated", new object[] { 0, true });
+		Play.Do("wait 0.1");
+		Assert.True(Active("ConsentButton"));
+		Assert.Equal(60f, Play.Find("PrivacyButton").transform.localPosition.x);
+		Assert.Equal(1, FormsShown());
+		Java.Listener = listener;
+
+		// In the EU: both, privacy at x 60; the form opens by itself 2 s after the start while the status is unknown.
+		Java.InEU = true;
+		Play.Do("scene MainMenu", "wait 1.9");
+		Assert.False(Active("ConsentButton"));
+		Play.Do("wait 0.2");
 		Assert.True(Active("PrivacyButton"));
 		Assert.True(Active("ConsentButton"));
 		Assert.Equal(60f, Play.Find("PrivacyButton").transform.localPosition.x);
-		Assert.Equal(0, FormsShown());
+		Assert.Equal(2, FormsShown());
 
 		// The consent button creates, loads and shows the form; its close (status 2) is kept.
 		Java.ConsentStatus = 2;
 		Play.Do("click ConsentButton", "wait 0.1");
-		Assert.Equal(1, FormsShown());
+		Assert.Equal(3, FormsShown());
 		Assert.Equal("http://www.lanmeza.com/privacy.html", Java.FormUrl);
 		Assert.Equal(2, GDPRController.consentUserStatus);
 
-		// Back in the main menu, the status 2 from that form opens the form 2 s after the start.
-		Play.Do("scene MainMenu", "wait 1.9");
-		Assert.Equal(1, FormsShown());
-		Play.Do("wait 0.2");
-		Assert.Equal(2, FormsShown());
+		// Back in the main menu, the update answers status 2: no form opens by itself.
+		Play.Do("scene MainMenu", "wait 2.1");
+		Assert.Equal(3, FormsShown());
 		Play.NoErrors();
 	}
 

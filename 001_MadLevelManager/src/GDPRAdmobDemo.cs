@@ -67,9 +67,9 @@ public class GDPRAdmobDemo : MonoBehaviour
 		UpdateStatus (string.Empty);
 		UpdateISEU (false, true);
 		if (consentInputText != null) {
-			if (!string.IsNullOrEmpty (consentInputText.text)) {
-				// int.Parse throws on non-numeric text, so the field should accept digits only.
-				int consentStatus = int.Parse (consentInputText.text);
+			int consentStatus;
+			// Text that is not a whole number gets the same prompt as an empty field.
+			if (!string.IsNullOrEmpty (consentInputText.text) && int.TryParse (consentInputText.text, out consentStatus)) {
 				// Clamped to 0..2, e.g. 5 becomes 2 and -1 becomes 0, so only the three consent
 				// status values reach the plugin.
 				if (consentStatus > 2) {

@@ -42,7 +42,7 @@ public class GDPRController : MonoBehaviour {
 			if (gdprAdmobPlugin != null) {
 				gdprAdmobPlugin.CheckConsent (publisherIDS);
 				// Reads the result after a fixed 2 seconds. If the plugin has not answered by
-				// then, userInEU is still false and the non-EU layout is used.
+				// then, the non-EU layout is used until its answer lays the buttons out again.
 				Invoke ("GetConsentStatus", 2f);
 			}
 		}
@@ -111,7 +111,10 @@ public class GDPRController : MonoBehaviour {
 			Debug.Log (" consentStatus: " + consentStatus);
 			Debug.Log (" isInEU: " + isInEU);
 			// Static, so the value persists across scene loads for the rest of the process.
-			userInEU = isInEU;});
+			userInEU = isInEU;
+			consentUserStatus = consentStatus;
+			// An answer that comes after the 2-second layout lays the buttons out again.
+			if (!IsInvoking ("GetConsentStatus")) GetConsentStatus ();});
 	}
 
 	private void OnFailedToUpdateConsentInfo(string error)
@@ -178,10 +181,9 @@ public class GDPRController : MonoBehaviour {
 			btnPrivacy.gameObject.SetActive(true);
 			btnConsent.gameObject.SetActive (true);
 
-			// consentUserStatus is set only in OnConsentFormClosed and defaults to 0. The form
-			// therefore opens here automatically only after an earlier form in this process closed
-			// with status 2.
-			if(consentUserStatus == 2)
+			// consentUserStatus holds the status from the consent update (or the last form closed).
+			// The form opens here automatically while the user's consent is still unknown.
+			if(consentUserStatus == (int)AUP.ConsentStatus.UNKNOWN)
 			{
 				ShowConsentForm ();
 			}

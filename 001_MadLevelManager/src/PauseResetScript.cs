@@ -347,6 +347,9 @@ public class PauseResetScript : MonoBehaviour {
 	}
 
 	void OnDestroy(){
+		if (this.interstitial != null) {
+			this.interstitial.Destroy();
+		}
 		if (Application.platform == RuntimePlatform.Android) {
 			if(GamePlay.androidversion == AndroidVersion.IOS) {
 				Debug.Log ("OnDestroy method");

@@ -196,6 +196,7 @@ namespace UnityEngine
 		public void Invoke(string methodName, float time) { Host.invokes.Add(new Host.InvokeEntry { owner = this, method = methodName, due = Time.time + time, repeat = -1f }); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { Host.invokes.Add(new Host.InvokeEntry { owner = this, method = methodName, due = Time.time + time, repeat = repeatRate }); }
 		public void CancelInvoke(string methodName) { Host.invokes.RemoveAll(e => e.owner == (object)this && e.method == methodName); }
+		public bool IsInvoking(string methodName) { return Host.invokes.Exists(e => e.owner == (object)this && e.method == methodName); }
 		public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine); }
 	}
 }
