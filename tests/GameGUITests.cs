@@ -134,6 +134,24 @@ public class GameGUITests
 		Assert.Equal("95", time.text);
 		// A shorter text keeps the glyph cache; the slot it no longer needs draws nothing.
 		Assert.Null(time.transform.Find("Dynamic Character2").GetComponent<GUITexture>().texture);
+
+		// A newline's slot draws nothing; a scaled glyph is scaled in width as in height.
+		time.text = "1\n0";
+		Assert.Null(glyphs[1].texture);
+		time.customScale = 2; time.text = "1";
+		Assert.Equal(16f, glyphs[0].pixelInset.width);
+		time.customScale = 1;
+		// Centred, the digits sit at the same x with a leading space or a trailing newline.
+		time.textAlign = SpriteText.TextAlign.center;
+		Func<string, float[]> xs = text => { time.text = text; return glyphs.Where(g => g.texture != null).Select(g => g.pixelInset.x).OrderBy(x => x).ToArray(); };
+		Assert.Equal(xs("12"), xs(" 12"));
+		Assert.Equal(xs("12"), xs("12\n"));
+		// A cell with a fully opaque row is measured to its right edge.
+		Texture2D opaque = new Texture2D(8, 8);
+		for (int px = 0; px < 8; px++) opaque.SetPixel(px, 0, Color.white);
+		SpriteCharacter cell = null;
+		Assert.True(System.Threading.Tasks.Task.Run(() => cell = new SpriteCharacter(opaque)).Wait(5000));
+		Assert.Equal(0, cell.whiteSpaceRight);
 		Play.NoErrors();
 	}
 }

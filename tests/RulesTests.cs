@@ -9,12 +9,13 @@ public class RulesTests
 	public void LocalizationReadsItsFormatAndFallsBack()
 	{
 		Play.Start();
-		Localization.setFile("Test", "// line comment \"z\" = \"Z\"\n\"a\" = \"One\"\n/* \"b\" = \"Gone\"\n*/\n\"c\" = \"Two\\nLines\" // trailing\n\"d\" = \"Last\"");
+		Localization.setFile("Test", "// line comment \"z\" = \"Z\"\n\"a\" = \"One\"\n/* \"b\" = \"Gone\"\n*/\n\"c\" = \"Two\\nLines\" // trailing\n\"u\" = \"http://example.com/a\" // site\n\"d\" = \"Last\"");
 		Assert.Equal("One", Localization.getLocalizedString("Test", "a"));
 		Assert.Equal("z", Localization.getLocalizedString("Test", "z"));
 		Assert.Equal("b", Localization.getLocalizedString("Test", "b"));
 		Assert.Equal("Two\nLines", Localization.getLocalizedString("Test", "c"));
 		Assert.Equal("Last", Localization.getLocalizedString("Test", "d"));
+		Assert.Equal("http://example.com/a", Localization.getLocalizedString("Test", "u"));
 		Assert.Equal("no_such_token", Localization.getLocalizedString("no_such_token"));
 		Localization.setLanguageCode("xx");
 		Assert.Equal("Level", Localization.getLocalizedString("level"));

@@ -213,27 +213,30 @@ public class Localization
 		string key = pair.Substring(0, mid);
 		string value = pair.Substring (mid + 1, pair.Length - mid - 1);
 
-		// The key is the text between its first and last double quote. With no quotes, start is 0
-		// and end is -1, so Substring throws.
+		// The key is the text between its first and last double quote. A key or value without
+		// two quotes leaves the line out.
 		int start = key.IndexOf (COMA) + 1;
 		int end = key.LastIndexOf (COMA);
+		if (end < start) return;
 
 		key = key.Substring (start, end - start);
 
 		start = value.IndexOf (COMA) + 1;
 		end = value.LastIndexOf (COMA);
+		if (end < start) return;
 
 		// A literal backslash-n in the value becomes a real line break, so "a\nb" in the file
 		// shows on two lines.
 		value = value.Substring (start, end - start).Replace ("\\n", "\n");
 
-		// Add throws on a duplicate key within one file, which aborts the rest of the parse.
-		files [file].Add (key.Trim (), value.Trim ());
+		// A key given twice in one file keeps its last value.
+		files [file] [key.Trim ()] = value.Trim ();
 	}
 
 	private static string deleteComents(string text)
 	{
-		// Line comments go first; a "//" with no later newline cuts off the rest of the text.
+		// Line comments go first; a "//" with no later newline cuts off the rest of the text. A
+		// "//" inside a quoted value (such as a web address) is kept.
 		text = deletePatern (text, "//", "\n");
 		text = deletePatern (text, "/*", "*/");
 
@@ -242,8 +245,15 @@ public class Localization
 
 	private static string deletePatern (string text, string startPatern, string endPatern)
 	{
-		while (text.IndexOf(startPatern) != -1) {
-			int start = text.IndexOf (startPatern);
+		int from = 0;
+		while (text.IndexOf(startPatern, from) != -1) {
+			int start = text.IndexOf (startPatern, from);
+			int lineStart = text.LastIndexOf ("\n", start) + 1;
+			// An odd count of quotes before it on its line puts the pattern inside a value.
+			if (text.Substring (lineStart, start - lineStart).Split ('"').Length % 2 == 0) {
+				from = start + startPatern.Length;
+				continue;
+			}
 			
 			string subData = text.Substring (0, start);
 			

@@ -230,14 +230,21 @@ public class SpriteText : MonoBehaviour
 
     /// <summary>
     /// Measures a laid-out line from the right edge of its last glyph to the left edge of its
-    /// first, with side whitespace taken off. Both ends must be usable letters, or IndexOf returns
-    /// -1 and the array lookup throws.
+    /// first, with side whitespace taken off. An empty line has no width, and characters that are
+    /// not usable letters at either end are left out of the measure.
     /// </summary>
     int GetTextWidth(int from, int to)
     {
+        if (from < to)
+        {
+            return 0;
+        }
+        while (from > to && usableLetters.IndexOf(_text[from]) == -1) from--;
+        while (to < from && usableLetters.IndexOf(_text[to]) == -1) to++;
+
         if (from == to)
         {
-            return spriteHeight;
+            return spriteWidth;
         }
 
         SpriteCharacter f = textures[usableLetters.IndexOf(_text[from])];
@@ -246,8 +253,8 @@ public class SpriteText : MonoBehaviour
         dd2 = t;
 
 
-        int cord1 = (int)(outputs[outputs.Length - 1 - from].pixelInset.x + outputs[outputs.Length - 1 - from].pixelInset.width - t.whiteSpaceRight);
-        int cord2 = (int)(outputs[outputs.Length - 1 - to].pixelInset.x + f.whiteSpaceLeft);
+        int cord1 = (int)(outputs[outputs.Length - 1 - from].pixelInset.x + outputs[outputs.Length - 1 - from].pixelInset.width - f.whiteSpaceRight);
+        int cord2 = (int)(outputs[outputs.Length - 1 - to].pixelInset.x + t.whiteSpaceLeft);
 
         int finWidth = cord1 - cord2;
 
@@ -276,6 +283,7 @@ public class SpriteText : MonoBehaviour
                 // lines are visited last to first.
                 pointer.y -= textAlign == TextAlign.left ? (spriteHeight * lineHeight) : -(spriteHeight * lineHeight);
                 pointer.x = position.x;
+                outputs[drawCharNum].texture = null;
 
                 return;
             }
@@ -289,17 +297,17 @@ public class SpriteText : MonoBehaviour
         outputs[drawCharNum].texture = outCharacter != null ? outCharacter.texture : null;
 
         // Characters not in usableLetters are drawn as blank spaces spaceSpacing wider than a
-        // cell.
+        // cell, scaled like the glyphs.
         if (outCharacter == null)
         {
-            pointer.x += textAlign == TextAlign.left ? (spriteWidth + spaceSpacing) : -spriteWidth - spaceSpacing;
+            pointer.x += textAlign == TextAlign.left ? (spriteWidth + spaceSpacing) * customScale : -(spriteWidth + spaceSpacing) * customScale;
             return;
         }
 
         Rect symbolRect;
         if (textAlign == TextAlign.left)
         {
-            symbolRect = new Rect(pointer.x + (fontSpacing - outCharacter.whiteSpaceLeft) * customScale, pointer.y, spriteWidth, (spriteHeight * customScale));
+            symbolRect = new Rect(pointer.x + (fontSpacing - outCharacter.whiteSpaceLeft) * customScale, pointer.y, spriteWidth * customScale, (spriteHeight * customScale));
         }
         else
         {
@@ -311,7 +319,8 @@ public class SpriteText : MonoBehaviour
     }
 
     /// <summary>
-    /// Old GUITextures are destroyed at once so the new ones can be added within the same frame.
+    /// Old characters' objects are destroyed at once so the new ones can be added within the same
+    /// frame.
     /// </summary>
     void RebuildTextRenderCache(int textLength)
     {
@@ -319,7 +328,7 @@ public class SpriteText : MonoBehaviour
         {
             for (int i = 0; i < outputs.Length; i++)
             {
-                DestroyImmediate(outputs[i]);
+                DestroyImmediate(outputs[i].gameObject);
             }
         }
 
@@ -363,8 +372,9 @@ public class SpriteCharacter
                     continue;
                 }
 
-                // Set to one before the first column containing any visible pixel.
-                whiteSpaceLeft = xx - 1;
+                // Set to one before the first column containing any visible pixel, and to 0 when
+                // that is the first column.
+                whiteSpaceLeft = xx > 0 ? xx - 1 : 0;
             }
             xx++;
             if (whiteSpaceLeft != -1)
@@ -382,7 +392,7 @@ public class SpriteCharacter
 
         for (yy = 0; yy < t.height; yy++)
         {
-            if (t.GetPixel(xx, yy).a > 0)
+            if (xx < t.width && t.GetPixel(xx, yy).a > 0)
             {
                 yy--;
                 xx++;

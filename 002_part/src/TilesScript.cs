@@ -423,7 +423,7 @@ public class TilesScript : MonoBehaviour
                 {
                     if (selectedTileName2.IndexOf("character") > 0)
                     {
-                        GameGUI.selectedtile.GetComponent<Renderer>().material.color = originalColor;
+                        GameGUI.selectedtile.GetComponent<Renderer>().material.color = GameGUI.selectedtile.GetComponent<TilesScript>().originalColor;
                     }
                     else
                     {
