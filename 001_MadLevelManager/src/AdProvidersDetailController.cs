@@ -20,7 +20,8 @@ public class AdProvidersDetailController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Replaces the previous rows with one row per provider set through setAdProviders.
+	/// Replaces the previous rows with one row per provider set through setAdProviders (none for a
+	/// null list).
 	/// </summary>
 	public void PopulateAdProviderList() {
 		foreach (GameObject row in rows) {
@@ -29,7 +30,7 @@ public class AdProvidersDetailController : MonoBehaviour {
 		}
 		rows.Clear();
 
-		for (int i = 0; i < adProviders.Length; i++) {
+		for (int i = 0; adProviders != null && i < adProviders.Length; i++) {
 			GameObject row = (GameObject)Instantiate(rowTemplate);
 			row.name = "AdProvider " + i;
 			row.transform.SetParent(content, false);
