@@ -29,8 +29,9 @@ public class AdProvidersDetailController : MonoBehaviour {
 			Destroy(row);
 		}
 		rows.Clear();
+		if (adProviders == null) return;
 
-		for (int i = 0; adProviders != null && i < adProviders.Length; i++) {
+		for (int i = 0; i < adProviders.Length; i++) {
 			GameObject row = (GameObject)Instantiate(rowTemplate);
 			row.name = "AdProvider " + i;
 			row.transform.SetParent(content, false);

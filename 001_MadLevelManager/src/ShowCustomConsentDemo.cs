@@ -79,9 +79,9 @@ public class ShowCustomConsentDemo : MonoBehaviour
 
             // The sample of element 0 is logged only when the list has one; the page changes either way.
             if (adProviderList != null && adProviderList.Length > 0) {
-            Debug.Log(TAG + " myAdProvider sample index 0 company_id " + adProviderList[0].company_id);
-            Debug.Log(TAG + " myAdProvider sample index 0 company_name " + adProviderList[0].company_name);
-            Debug.Log(TAG + " myAdProvider sample index 0 policy_url " + adProviderList[0].policy_url);
+                Debug.Log(TAG + " myAdProvider sample index 0 company_id " + adProviderList[0].company_id);
+                Debug.Log(TAG + " myAdProvider sample index 0 company_name " + adProviderList[0].company_name);
+                Debug.Log(TAG + " myAdProvider sample index 0 policy_url " + adProviderList[0].policy_url);
             }
 
             // sample how to navigate to page
