@@ -44,14 +44,14 @@ public class AchievementButton : MonoBehaviour{
 			
 			// Keeps the screen height of a point 23.5 units below the button and moves x near the
 			// right edge. For example, a 1080-pixel width gives 1080 - 1080/23 ≈ 1033.
-			Vector3 temp = menuCamera.WorldToScreenPoint(new Vector3(gameObject.transform.position.x, gameObject.transform.position.y -23.5f , gameObject.transform.position.z));
+			Vector3 screenPoint = menuCamera.WorldToScreenPoint(new Vector3(gameObject.transform.position.x, gameObject.transform.position.y -23.5f , gameObject.transform.position.z));
 			
-			Vector3 temp2 = menuCamera.ScreenToWorldPoint (new Vector3(Screen.width - (Screen.width / (23f)) , temp.y, temp.z));
+			Vector3 worldPoint = menuCamera.ScreenToWorldPoint (new Vector3(Screen.width - (Screen.width / (23f)) , screenPoint.y, screenPoint.z));
 
 			// Remembered so Update repositions only when the screen width changes.
 			lastScreenWidth = Screen.width;
 			
-			gameObject.transform.position = temp2;
+			gameObject.transform.position = worldPoint;
 
 		
 		}	
@@ -63,11 +63,11 @@ public class AchievementButton : MonoBehaviour{
 			// menuCamera is assigned in SetButtonPosition under the same Google check.
 			if (Screen.width != lastScreenWidth) {
 				
-				Vector3 temp = menuCamera.WorldToScreenPoint (new Vector3(gameObject.transform.position.x, gameObject.transform.position.y - 2.5f, gameObject.transform.position.z));
-				Vector3 temp2 = menuCamera.ScreenToWorldPoint (new Vector3(Screen.width  - (Screen.width / (23f)), temp.y, temp.z));
+				Vector3 screenPoint = menuCamera.WorldToScreenPoint (new Vector3(gameObject.transform.position.x, gameObject.transform.position.y - 2.5f, gameObject.transform.position.z));
+				Vector3 worldPoint = menuCamera.ScreenToWorldPoint (new Vector3(Screen.width  - (Screen.width / (23f)), screenPoint.y, screenPoint.z));
 				lastScreenWidth = Screen.width;
 
-				gameObject.transform.position = temp2;
+				gameObject.transform.position = worldPoint;
 			}
 		}
 	}

@@ -7,7 +7,7 @@ public class Localization
 {
 	private const string UNDEFINED = "none";
 	private const string SEPARATOR = "=";
-	private const string COMA = "\"";
+	private const string QUOTE = "\"";
 
 	public static Dictionary<string,Dictionary<string,string>> files = new Dictionary<string,Dictionary<string,string>>();
 	private static string _langCode = UNDEFINED;
@@ -215,14 +215,14 @@ public class Localization
 
 		// The key is the text between its first and last double quote. A key or value without
 		// two quotes leaves the line out.
-		int start = key.IndexOf (COMA) + 1;
-		int end = key.LastIndexOf (COMA);
+		int start = key.IndexOf (QUOTE) + 1;
+		int end = key.LastIndexOf (QUOTE);
 		if (end < start) return;
 
 		key = key.Substring (start, end - start);
 
-		start = value.IndexOf (COMA) + 1;
-		end = value.LastIndexOf (COMA);
+		start = value.IndexOf (QUOTE) + 1;
+		end = value.LastIndexOf (QUOTE);
 		if (end < start) return;
 
 		// A literal backslash-n in the value becomes a real line break, so "a\nb" in the file

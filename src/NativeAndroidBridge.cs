@@ -16,10 +16,10 @@ public class NativeAndroidBridge : MonoBehaviour
 	public static void showAndroidDialog(string title, string msg)
 	{
 		// Builds an instance but still calls a static method on it, and the result is ignored.
-		AndroidJavaObject z = new AndroidJavaObject("com.lanmeza.nativedialog.NativeDialog");
-		if(z!=null)
+		AndroidJavaObject nativeDialog = new AndroidJavaObject("com.lanmeza.nativedialog.NativeDialog");
+		if(nativeDialog!=null)
 		{
-			int returnValue = z.CallStatic<int>("showResetScoreDialog", title, msg);
+			int returnValue = nativeDialog.CallStatic<int>("showResetScoreDialog", title, msg);
 		}
 	}
 }

@@ -10,10 +10,10 @@ public class ReturnToLevelsButton : MonoBehaviour {
 	public void Start() {
         // Pins the button at 1/20 of the screen width, keeping its screen height and depth; at
         // 1280 px wide that is x = 64.
-        Vector3 goPos = menuCamera.WorldToScreenPoint(gameObject.transform.position);
-        Vector3 screenPos = menuCamera.ScreenToWorldPoint(new Vector3(Screen.width/20f, goPos.y, goPos.z));
+        Vector3 screenPoint = menuCamera.WorldToScreenPoint(gameObject.transform.position);
+        Vector3 worldPoint = menuCamera.ScreenToWorldPoint(new Vector3(Screen.width/20f, screenPoint.y, screenPoint.z));
         lastScreenWidth = Screen.width;
-        gameObject.transform.position = screenPos;
+        gameObject.transform.position = worldPoint;
 	}
 
 	public void Update() {
@@ -26,10 +26,10 @@ public class ReturnToLevelsButton : MonoBehaviour {
 
         // Re-pin after any width change.
         if (Screen.width != lastScreenWidth) {
-            Vector3 goPos = menuCamera.WorldToScreenPoint(gameObject.transform.position);
-            Vector3 screenPos = menuCamera.ScreenToWorldPoint(new Vector3(Screen.width/20f, goPos.y, goPos.z));
+            Vector3 screenPoint = menuCamera.WorldToScreenPoint(gameObject.transform.position);
+            Vector3 worldPoint = menuCamera.ScreenToWorldPoint(new Vector3(Screen.width/20f, screenPoint.y, screenPoint.z));
             lastScreenWidth = Screen.width;
-            gameObject.transform.position = screenPos;
+            gameObject.transform.position = worldPoint;
         }
 	}
 

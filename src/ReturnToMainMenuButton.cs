@@ -26,10 +26,10 @@ public class ReturnToMainMenuButton : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-        Vector3 goPos = menuCamera.WorldToScreenPoint(gameObject.transform.position);
-        Vector3 screenPos = menuCamera.ScreenToWorldPoint(new Vector3(Screen.width/20f, goPos.y, goPos.z));
+        Vector3 screenPoint = menuCamera.WorldToScreenPoint(gameObject.transform.position);
+        Vector3 worldPoint = menuCamera.ScreenToWorldPoint(new Vector3(Screen.width/20f, screenPoint.y, screenPoint.z));
         lastScreenWidth = Screen.width;
-        gameObject.transform.position = screenPos;
+        gameObject.transform.position = worldPoint;
 
         // All routes end in OnMouseUp, which checks enableMouse, so Escape and gamepad presses
         // also do nothing for the first 2.7 s.
@@ -88,10 +88,10 @@ public class ReturnToMainMenuButton : MonoBehaviour {
 
         // Re-pin the button after a screen width change; at 800 px wide the x target is 40 px.
         if (Screen.width != lastScreenWidth) {
-            Vector3 goPos = menuCamera.WorldToScreenPoint(gameObject.transform.position);
-            Vector3 screenPos = menuCamera.ScreenToWorldPoint(new Vector3(Screen.width/20f, goPos.y, goPos.z));
+            Vector3 screenPoint = menuCamera.WorldToScreenPoint(gameObject.transform.position);
+            Vector3 worldPoint = menuCamera.ScreenToWorldPoint(new Vector3(Screen.width/20f, screenPoint.y, screenPoint.z));
             lastScreenWidth = Screen.width;
-            gameObject.transform.position = screenPos;
+            gameObject.transform.position = worldPoint;
         }
 	}
 

@@ -30,8 +30,8 @@ public class ReturnToWorldsButton : MonoBehaviour {
 
         // Keeps the button's screen height and depth and moves it to one twentieth of the screen
         // width from the left. For example, at 1920 px wide x becomes 96 px.
-        Vector3 VectorPosition = menuCamera.WorldToScreenPoint(this.gameObject.transform.position);
-        Vector3 newPosition = menuCamera.ScreenToWorldPoint(new Vector3((((float)Screen.width) / 20.0f), VectorPosition.y, VectorPosition.z));
+        Vector3 screenPoint = menuCamera.WorldToScreenPoint(this.gameObject.transform.position);
+        Vector3 newPosition = menuCamera.ScreenToWorldPoint(new Vector3((((float)Screen.width) / 20.0f), screenPoint.y, screenPoint.z));
 
 
         // Gamepad keys default to joystick 1 and are remapped to the slot GetJoystick found: index
@@ -115,8 +115,8 @@ public class ReturnToWorldsButton : MonoBehaviour {
         if (Screen.width != lastScreenWidth)
         {
 
-            Vector3 VectorPosition = menuCamera.WorldToScreenPoint(this.gameObject.transform.position);
-            Vector3 newPosition = menuCamera.ScreenToWorldPoint(new Vector3((((float)Screen.width) / 20.0f), VectorPosition.y, VectorPosition.z));
+            Vector3 screenPoint = menuCamera.WorldToScreenPoint(this.gameObject.transform.position);
+            Vector3 newPosition = menuCamera.ScreenToWorldPoint(new Vector3((((float)Screen.width) / 20.0f), screenPoint.y, screenPoint.z));
             lastScreenWidth = Screen.width;
 
             this.gameObject.transform.position = newPosition;
@@ -131,21 +131,21 @@ public class ReturnToWorldsButton : MonoBehaviour {
     JController GetJoystick()
     {
 
-        string[] controlles = Input.GetJoystickNames();
+        string[] controllers = Input.GetJoystickNames();
                 
-        if (controlles.Length > 0)
+        if (controllers.Length > 0)
         {
-            for (int i = 0; i < controlles.Length; i++)
+            for (int i = 0; i < controllers.Length; i++)
             {
-                if (controlles[i] != String.Empty || controlles[i] != string.Empty)
+                if (controllers[i] != String.Empty || controllers[i] != string.Empty)
                 {
                     JIndex = i;
 
-                    if (controlles[i].IndexOf("XBOX 360") > 0 || controlles[i].IndexOf("Xbox One") > 0)
+                    if (controllers[i].IndexOf("XBOX 360") > 0 || controllers[i].IndexOf("Xbox One") > 0)
                     {
                         return JController.Xbox;
                     }
-                    if (controlles[i] == "Wireless Controller")
+                    if (controllers[i] == "Wireless Controller")
                     {
                         return JController.PlayStation;
                     }

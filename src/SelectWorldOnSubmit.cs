@@ -89,21 +89,21 @@ public class SelectWorldOnSubmit : MonoBehaviour {
 	JController GetJoystick()
 	{
 
-		string[] controlles = Input.GetJoystickNames();
+		string[] controllers = Input.GetJoystickNames();
 
-		if (controlles.Length > 0)
+		if (controllers.Length > 0)
 		{
-			for (int i = 0; i < controlles.Length; i++)
+			for (int i = 0; i < controllers.Length; i++)
 			{
-				if (controlles [i] != String.Empty || controlles [i] != string.Empty)
+				if (controllers [i] != String.Empty || controllers [i] != string.Empty)
 				{
 					JIndex = i;
 
-					if (controlles [i].IndexOf ("XBOX 360") > 0 || controlles [i].IndexOf ("Xbox One") > 0) 
+					if (controllers [i].IndexOf ("XBOX 360") > 0 || controllers [i].IndexOf ("Xbox One") > 0) 
 					{
 						return JController.Xbox;
 					} 
-					if (controlles [i] == "Wireless Controller") 
+					if (controllers [i] == "Wireless Controller") 
 					{
 						return JController.PlayStation;
 					}

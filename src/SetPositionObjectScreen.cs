@@ -20,17 +20,17 @@ public class SetPositionObjectScreen : MonoBehaviour {
         {
 
             menuCamera = GameObject.Find("Main Camera").GetComponent<Camera>();
-            Vector3 VectorPosition = menuCamera.WorldToScreenPoint(this.gameObject.transform.position);
+            Vector3 screenPoint = menuCamera.WorldToScreenPoint(this.gameObject.transform.position);
 
             // A non-positive valueX falls back to the current screen x, which keeps the divisor
             // positive.
             if (valueX <= 0)
-                valueX = VectorPosition.x;
+                valueX = screenPoint.x;
             if (valueY <= 0)
-                valueY = VectorPosition.y;
+                valueY = screenPoint.y;
 
             // x = width - width / valueX. For example, width 1080 and valueX 10 gives 972 px.
-            Vector3 newPosition = menuCamera.ScreenToWorldPoint(new Vector3(((float)Screen.width) - (((float)Screen.width) / valueX), VectorPosition.y, VectorPosition.z));
+            Vector3 newPosition = menuCamera.ScreenToWorldPoint(new Vector3(((float)Screen.width) - (((float)Screen.width) / valueX), screenPoint.y, screenPoint.z));
 
             lastScreenWidth = Screen.width;
             this.gameObject.transform.position = newPosition;
@@ -49,8 +49,8 @@ public class SetPositionObjectScreen : MonoBehaviour {
         if (menuCamera != null && Screen.width != lastScreenWidth)
         {
 
-            Vector3 VectorPosition = menuCamera.WorldToScreenPoint(this.gameObject.transform.position);
-            Vector3 newPosition = menuCamera.ScreenToWorldPoint(new Vector3(((float)Screen.width) - (((float)Screen.width) / valueX), VectorPosition.y, VectorPosition.z));
+            Vector3 screenPoint = menuCamera.WorldToScreenPoint(this.gameObject.transform.position);
+            Vector3 newPosition = menuCamera.ScreenToWorldPoint(new Vector3(((float)Screen.width) - (((float)Screen.width) / valueX), screenPoint.y, screenPoint.z));
             lastScreenWidth = Screen.width;
 
             this.gameObject.transform.position = newPosition;

@@ -41,10 +41,10 @@ public class ShowAlertButton : MonoBehaviour {
     // Use this for initialization
     void Start () {
 
-        Vector3 VectorPosition = menuCamera.WorldToScreenPoint(this.gameObject.transform.position);
+        Vector3 screenPoint = menuCamera.WorldToScreenPoint(this.gameObject.transform.position);
         // Places the button at width / 1.07 from the left, about 93% across. For example, 1920 px
         // gives about 1794 px.
-        Vector3 newPosition = menuCamera.ScreenToWorldPoint(new Vector3((((float)Screen.width) / 1.07f), VectorPosition.y, VectorPosition.z));
+        Vector3 newPosition = menuCamera.ScreenToWorldPoint(new Vector3((((float)Screen.width) / 1.07f), screenPoint.y, screenPoint.z));
 
         lastScreenWidth = Screen.width;
         this.gameObject.transform.position = newPosition;
@@ -116,8 +116,8 @@ public class ShowAlertButton : MonoBehaviour {
         if (Screen.width != lastScreenWidth)
         {
 
-            Vector3 VectorPosition = menuCamera.WorldToScreenPoint(this.gameObject.transform.position);
-            Vector3 newPosition = menuCamera.ScreenToWorldPoint(new Vector3((((float)Screen.width) / 1.07f), VectorPosition.y, VectorPosition.z));
+            Vector3 screenPoint = menuCamera.WorldToScreenPoint(this.gameObject.transform.position);
+            Vector3 newPosition = menuCamera.ScreenToWorldPoint(new Vector3((((float)Screen.width) / 1.07f), screenPoint.y, screenPoint.z));
             lastScreenWidth = Screen.width;
 
             this.gameObject.transform.position = newPosition;
@@ -131,21 +131,21 @@ public class ShowAlertButton : MonoBehaviour {
     JController GetJoystick()
     {
 
-        string[] controlles = Input.GetJoystickNames();
+        string[] controllers = Input.GetJoystickNames();
 
-        if (controlles.Length > 0)
+        if (controllers.Length > 0)
         {
-            for (int i = 0; i < controlles.Length; i++)
+            for (int i = 0; i < controllers.Length; i++)
             {
-                if (controlles[i] != String.Empty || controlles[i] != string.Empty)
+                if (controllers[i] != String.Empty || controllers[i] != string.Empty)
                 {
                     JIndex = i;
 
-                    if (controlles[i].IndexOf("XBOX 360") > 0 || controlles[i].IndexOf("Xbox One") > 0)
+                    if (controllers[i].IndexOf("XBOX 360") > 0 || controllers[i].IndexOf("Xbox One") > 0)
                     {
                         return JController.Xbox;
                     }
-                    if (controlles[i] == "Wireless Controller")
+                    if (controllers[i] == "Wireless Controller")
                     {
                         return JController.PlayStation;
                     }

@@ -106,16 +106,16 @@ public class SpriteText : MonoBehaviour
     /// </summary>
     void CreatePieces()
     {
-        int targetCols = spriteCols * spriteRows;
+        int cellCount = spriteCols * spriteRows;
 
         // Every usable letter needs its own cell; extra cells beyond the letter count are sliced
         // but never looked up.
-        if (usableLetters.Length > targetCols)
+        if (usableLetters.Length > cellCount)
         {
-            throw new System.InvalidOperationException("Text sprite doesn't have enough stuff. There are " + usableLetters.Length + "pcs of usable letters and sprite has only " + targetCols + "pcs of letters.");
+            throw new System.InvalidOperationException("Text sprite doesn't have enough stuff. There are " + usableLetters.Length + "pcs of usable letters and sprite has only " + cellCount + "pcs of letters.");
         }
 
-        textures = new SpriteCharacter[targetCols];
+        textures = new SpriteCharacter[cellCount];
 
         int width = sprite.width;
         int height = sprite.height;
@@ -133,8 +133,8 @@ public class SpriteText : MonoBehaviour
                 Texture2D tex = new Texture2D(spriteWidth, spriteHeight, TextureFormat.ARGB32, false);
                 // GetPixels counts y from the bottom, so row 0 (top of the sheet) starts at height
                 // minus one cell height.
-                Color[] newTex = sprite.GetPixels(spriteWidth * x, height - (spriteHeight * (y + 1)), spriteWidth, spriteHeight);
-                tex.SetPixels(newTex);
+                Color[] cellPixels = sprite.GetPixels(spriteWidth * x, height - (spriteHeight * (y + 1)), spriteWidth, spriteHeight);
+                tex.SetPixels(cellPixels);
                 tex.Apply(true);
 
                 textures[texIndx] = new SpriteCharacter(tex);
@@ -222,8 +222,8 @@ public class SpriteText : MonoBehaviour
         }
     }
 
-    public SpriteCharacter dd1;
-    public SpriteCharacter dd2;
+    public SpriteCharacter lastMeasuredGlyph;
+    public SpriteCharacter firstMeasuredGlyph;
 
     public GUITexture gg1;
     public GUITexture gg2;
@@ -248,9 +248,9 @@ public class SpriteText : MonoBehaviour
         }
 
         SpriteCharacter f = textures[usableLetters.IndexOf(_text[from])];
-        dd1 = f;
+        lastMeasuredGlyph = f;
         SpriteCharacter t = textures[usableLetters.IndexOf(_text[to])];
-        dd2 = t;
+        firstMeasuredGlyph = t;
 
 
         int cord1 = (int)(outputs[outputs.Length - 1 - from].pixelInset.x + outputs[outputs.Length - 1 - from].pixelInset.width - f.whiteSpaceRight);
