@@ -72,13 +72,11 @@ public class CJoystickCursor : MonoBehaviour {
 			gameObject.GetComponent<SpriteRenderer>().sprite = spriteNormal;
 		}
 
-		Vector3 extents;
 		// Projecting the top-right screen corner gives the world-space half-extents, so the cursor
 		// is kept within -extents to +extents on each axis. This assumes the camera is centred on
 		// the origin.
 		Vector3 screenCoord= new Vector3(Screen.width,Screen.height,0);
-			Vector3 worldCoord= gameCamera.ScreenToWorldPoint(screenCoord);
-		extents=worldCoord;
+		Vector3 extents= gameCamera.ScreenToWorldPoint(screenCoord);
 		// The sign of the _Joystick axis picks the direction, but the step size comes from the
 		// plain Horizontal/Vertical axis. The bound is checked before the step, so one frame's
 		// step can overshoot the edge.

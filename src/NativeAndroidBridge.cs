@@ -8,7 +8,7 @@ public class NativeAndroidBridge : MonoBehaviour
 		AndroidJavaClass jc = new AndroidJavaClass("com.lanmeza.nativedialog.NativeDialog"); 
 		if(jc != null)
 		{
-			int returnValue = jc.CallStatic<int>("showDialogRating", title, msg, url);
+			jc.CallStatic<int>("showDialogRating", title, msg, url);
 		}
 	}
 	
@@ -19,7 +19,7 @@ public class NativeAndroidBridge : MonoBehaviour
 		AndroidJavaObject nativeDialog = new AndroidJavaObject("com.lanmeza.nativedialog.NativeDialog");
 		if(nativeDialog!=null)
 		{
-			int returnValue = nativeDialog.CallStatic<int>("showResetScoreDialog", title, msg);
+			nativeDialog.CallStatic<int>("showResetScoreDialog", title, msg);
 		}
 	}
 }

@@ -97,7 +97,7 @@ public class PlayButton : MonoBehaviour {
           string[] names = Input.GetJoystickNames();
           if (names.Length > 0) {
                for (int i = 0; i < names.Length; ++i) {
-                   if (names[i] != string.Empty || names[i] != string.Empty) {
+                   if (names[i] != string.Empty) {
 
                        JIndex = i;
                        

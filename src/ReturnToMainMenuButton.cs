@@ -105,7 +105,7 @@ public class ReturnToMainMenuButton : MonoBehaviour {
           string[] names = Input.GetJoystickNames();
           if (names.Length > 0) {
                for (int i = 0; i < names.Length; ++i) {
-                   if (names[i] != string.Empty || names[i] != string.Empty) {
+                   if (names[i] != string.Empty) {
 
                        JIndex = i;
                        

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using MadLevelManager;
 
@@ -31,7 +30,7 @@ public class ReturnToWorldsButton : MonoBehaviour {
         // Keeps the button's screen height and depth and moves it to one twentieth of the screen
         // width from the left. For example, at 1920 px wide x becomes 96 px.
         Vector3 screenPoint = menuCamera.WorldToScreenPoint(this.gameObject.transform.position);
-        Vector3 newPosition = menuCamera.ScreenToWorldPoint(new Vector3((((float)Screen.width) / 20.0f), screenPoint.y, screenPoint.z));
+        Vector3 newPosition = menuCamera.ScreenToWorldPoint(new Vector3((Screen.width / 20.0f), screenPoint.y, screenPoint.z));
 
 
         // Gamepad keys default to joystick 1 and are remapped to the slot GetJoystick found: index
@@ -116,7 +115,7 @@ public class ReturnToWorldsButton : MonoBehaviour {
         {
 
             Vector3 screenPoint = menuCamera.WorldToScreenPoint(this.gameObject.transform.position);
-            Vector3 newPosition = menuCamera.ScreenToWorldPoint(new Vector3((((float)Screen.width) / 20.0f), screenPoint.y, screenPoint.z));
+            Vector3 newPosition = menuCamera.ScreenToWorldPoint(new Vector3((Screen.width / 20.0f), screenPoint.y, screenPoint.z));
             lastScreenWidth = Screen.width;
 
             this.gameObject.transform.position = newPosition;
@@ -137,7 +136,7 @@ public class ReturnToWorldsButton : MonoBehaviour {
         {
             for (int i = 0; i < controllers.Length; i++)
             {
-                if (controllers[i] != String.Empty || controllers[i] != string.Empty)
+                if (controllers[i] != string.Empty)
                 {
                     JIndex = i;
 

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using MadLevelManager;
 
@@ -95,7 +94,7 @@ public class SelectWorldOnSubmit : MonoBehaviour {
 		{
 			for (int i = 0; i < controllers.Length; i++)
 			{
-				if (controllers [i] != String.Empty || controllers [i] != string.Empty)
+				if (controllers [i] != string.Empty)
 				{
 					JIndex = i;
 

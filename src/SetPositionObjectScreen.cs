@@ -30,7 +30,7 @@ public class SetPositionObjectScreen : MonoBehaviour {
                 valueY = screenPoint.y;
 
             // x = width - width / valueX. For example, width 1080 and valueX 10 gives 972 px.
-            Vector3 newPosition = menuCamera.ScreenToWorldPoint(new Vector3(((float)Screen.width) - (((float)Screen.width) / valueX), screenPoint.y, screenPoint.z));
+            Vector3 newPosition = menuCamera.ScreenToWorldPoint(new Vector3(Screen.width - (Screen.width / valueX), screenPoint.y, screenPoint.z));
 
             lastScreenWidth = Screen.width;
             this.gameObject.transform.position = newPosition;
@@ -50,7 +50,7 @@ public class SetPositionObjectScreen : MonoBehaviour {
         {
 
             Vector3 screenPoint = menuCamera.WorldToScreenPoint(this.gameObject.transform.position);
-            Vector3 newPosition = menuCamera.ScreenToWorldPoint(new Vector3(((float)Screen.width) - (((float)Screen.width) / valueX), screenPoint.y, screenPoint.z));
+            Vector3 newPosition = menuCamera.ScreenToWorldPoint(new Vector3(Screen.width - (Screen.width / valueX), screenPoint.y, screenPoint.z));
             lastScreenWidth = Screen.width;
 
             this.gameObject.transform.position = newPosition;

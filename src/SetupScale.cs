@@ -52,9 +52,9 @@ public class SetupScale : MonoBehaviour {
 	public void scaleTheTextureWithScreen ()
 	{
 		// Width over height, so 960x640 gives 1.5 and 1024x768 gives 1.333.
-		float aspectRatioScreen = ((float)Screen.width*1.0f / Screen.height);
+		float aspectRatioScreen = ((float)Screen.width / Screen.height);
 		// The texture's own shape, taken from its current x and y scale.
-		float tmpTextureAspectRatio = (transform.localScale.x * 1.0f) / (transform.localScale.y);
+		float textureAspectRatio = transform.localScale.x / transform.localScale.y;
 		
 		float aspectRatioTypeValue = 0.0f;
 		switch (this.aspectRatioTypeInEditorMode) {
@@ -74,9 +74,9 @@ public class SetupScale : MonoBehaviour {
 
 		// Only exact float matches are recognised; any other screen shape leaves the device type
 		// at NAN, so no scaling is done.
-		if (aspectRatioScreen == 1.5f || aspectRatioScreen == 1.5f)
+		if (aspectRatioScreen == 1.5f)
 			aspectRatioTypeInCurrentDevice = AspectRatioExtended.iPhones;
-		else  if (aspectRatioScreen == 4.0f/3 || aspectRatioScreen == 4.0f/3)
+		else  if (aspectRatioScreen == 4.0f/3)
 			aspectRatioTypeInCurrentDevice = AspectRatioExtended.iPad;
 
 		Debug.Log ("Aspect Ratio Type Current Device : " + aspectRatioTypeInCurrentDevice);
@@ -94,13 +94,13 @@ public class SetupScale : MonoBehaviour {
 							// = x * 1.333 / 1.5 ≈ 0.889x.
 							this.transform.localScale = new Vector3 (transform.localScale.x, 
 		                                         transform.localScale.x * aspectRatioScreen / (aspectRatioTypeValue 
-		                                                                             * tmpTextureAspectRatio), transform.localScale.z);
+		                                                                             * textureAspectRatio), transform.localScale.z);
 						}
 						else if (this.scalingMode == ScaleModeExtended.ScaleToFill)
 						{
 							// Fill widens x instead, keeping y: x = y * 1.5 / 1.333 = 1.125y.
 							transform.localScale = new Vector3 (
-		                                         transform.localScale.y*(aspectRatioTypeValue * tmpTextureAspectRatio)/aspectRatioScreen, 
+		                                         transform.localScale.y*(aspectRatioTypeValue * textureAspectRatio)/aspectRatioScreen, 
 		                                         transform.localScale.y, 
 		                                         transform.localScale.z);
 						}

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using MadLevelManager;
 using UnityEngine.UI;
@@ -44,7 +43,7 @@ public class ShowAlertButton : MonoBehaviour {
         Vector3 screenPoint = menuCamera.WorldToScreenPoint(this.gameObject.transform.position);
         // Places the button at width / 1.07 from the left, about 93% across. For example, 1920 px
         // gives about 1794 px.
-        Vector3 newPosition = menuCamera.ScreenToWorldPoint(new Vector3((((float)Screen.width) / 1.07f), screenPoint.y, screenPoint.z));
+        Vector3 newPosition = menuCamera.ScreenToWorldPoint(new Vector3((Screen.width / 1.07f), screenPoint.y, screenPoint.z));
 
         lastScreenWidth = Screen.width;
         this.gameObject.transform.position = newPosition;
@@ -117,7 +116,7 @@ public class ShowAlertButton : MonoBehaviour {
         {
 
             Vector3 screenPoint = menuCamera.WorldToScreenPoint(this.gameObject.transform.position);
-            Vector3 newPosition = menuCamera.ScreenToWorldPoint(new Vector3((((float)Screen.width) / 1.07f), screenPoint.y, screenPoint.z));
+            Vector3 newPosition = menuCamera.ScreenToWorldPoint(new Vector3((Screen.width / 1.07f), screenPoint.y, screenPoint.z));
             lastScreenWidth = Screen.width;
 
             this.gameObject.transform.position = newPosition;
@@ -137,7 +136,7 @@ public class ShowAlertButton : MonoBehaviour {
         {
             for (int i = 0; i < controllers.Length; i++)
             {
-                if (controllers[i] != String.Empty || controllers[i] != string.Empty)
+                if (controllers[i] != string.Empty)
                 {
                     JIndex = i;
 

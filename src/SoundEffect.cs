@@ -70,74 +70,71 @@ public class SoundEffect : MonoBehaviour
     {
         if (Instance != null)
         {
-            if (Instance != null)
+            if (Instance._audio != null)
             {
-                if (Instance._audio != null)
-                {
-                    // Stopping first lets a new effect cut off the previous one rather than
-                    // waiting for it.
-                    Instance._audio.Stop();
-                }
-                switch (soundName)
-                {
-                    case Sound.click:
-                        Instance.StartCoroutine(Instance.Click());
-                        break;
-                    case Sound.bamboo:
-                        Instance.StartCoroutine(Instance.Bamboo());
-                        break;
-                    case Sound.circle:
-                        Instance.StartCoroutine(Instance.Circle());
-                        break;
-                    case Sound.greendragon:
-                        Instance.StartCoroutine(Instance.GreenDragon());
-                        break;
-                    case Sound.reddragon:
-                        Instance.StartCoroutine(Instance.RedDragon());
-                        break;
-                    case Sound.whitedragon:
-                        Instance.StartCoroutine(Instance.WhiteDragon());
-                        break;
-                    case Sound.badtile:
-                        Instance.StartCoroutine(Instance.BadTile());
-                        break;
-                    case Sound.endgame:
-                        Instance.StartCoroutine(Instance.EndGame());
-                        break;
-                    case Sound.character:
-                        Instance.StartCoroutine(Instance.Character());
-                        break;
-                    case Sound.season:
-                        Instance.StartCoroutine(Instance.Season());
-                        break;
-                    case Sound.wind:
-                        Instance.StartCoroutine(Instance.Wind());
-                        break;
-                    case Sound.win1:
-                        Instance.StartCoroutine(Instance.Win1());
-                        break;
-                    case Sound.win2:
-                        Instance.StartCoroutine(Instance.Win2());
-                        break;
-                    case Sound.fail1:
-                        Instance.StartCoroutine(Instance.Fail1());
-                        break;
-                    case Sound.fail2:
-                        Instance.StartCoroutine(Instance.Fail2());
-                        break;
-                    case Sound.sleeping:
-                        Instance.StartCoroutine(Instance.Sleeping());
-                        break;
-                    case Sound.refresh:
-                        Instance.StartCoroutine(Instance.Refresh());
-                        break;
-                    case Sound.openworld:
-                        Instance.StartCoroutine(Instance.OpenWorld());
-                        break;
-                    case Sound.click1:
-                        Instance.StartCoroutine(Instance.Click1());
-                        break;
-                }
+                // Stopping first lets a new effect cut off the previous one rather than
+                // waiting for it.
+                Instance._audio.Stop();
+            }
+            switch (soundName)
+            {
+                case Sound.click:
+                    Instance.StartCoroutine(Instance.Click());
+                    break;
+                case Sound.bamboo:
+                    Instance.StartCoroutine(Instance.Bamboo());
+                    break;
+                case Sound.circle:
+                    Instance.StartCoroutine(Instance.Circle());
+                    break;
+                case Sound.greendragon:
+                    Instance.StartCoroutine(Instance.GreenDragon());
+                    break;
+                case Sound.reddragon:
+                    Instance.StartCoroutine(Instance.RedDragon());
+                    break;
+                case Sound.whitedragon:
+                    Instance.StartCoroutine(Instance.WhiteDragon());
+                    break;
+                case Sound.badtile:
+                    Instance.StartCoroutine(Instance.BadTile());
+                    break;
+                case Sound.endgame:
+                    Instance.StartCoroutine(Instance.EndGame());
+                    break;
+                case Sound.character:
+                    Instance.StartCoroutine(Instance.Character());
+                    break;
+                case Sound.season:
+                    Instance.StartCoroutine(Instance.Season());
+                    break;
+                case Sound.wind:
+                    Instance.StartCoroutine(Instance.Wind());
+                    break;
+                case Sound.win1:
+                    Instance.StartCoroutine(Instance.Win1());
+                    break;
+                case Sound.win2:
+                    Instance.StartCoroutine(Instance.Win2());
+                    break;
+                case Sound.fail1:
+                    Instance.StartCoroutine(Instance.Fail1());
+                    break;
+                case Sound.fail2:
+                    Instance.StartCoroutine(Instance.Fail2());
+                    break;
+                case Sound.sleeping:
+                    Instance.StartCoroutine(Instance.Sleeping());
+                    break;
+                case Sound.refresh:
+                    Instance.StartCoroutine(Instance.Refresh());
+                    break;
+                case Sound.openworld:
+                    Instance.StartCoroutine(Instance.OpenWorld());
+                    break;
+                case Sound.click1:
+                    Instance.StartCoroutine(Instance.Click1());
+                    break;
             }
         }
 

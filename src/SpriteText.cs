@@ -154,16 +154,15 @@ public class SpriteText : MonoBehaviour
         }
         set
         {
-            string val = value;
-            this._text = val;
+            this._text = value;
 
             // Every assignment redraws from the start position.
             pointer = new Vector2(position.x, position.y);
 
             // The cache only grows; shorter text reuses it and the extra slots get a null texture.
-            if (val.Length > outputs.Length)
+            if (value.Length > outputs.Length)
             {
-                RebuildTextRenderCache(val.Length);
+                RebuildTextRenderCache(value.Length);
             }
 
             int charNum = 0;
@@ -173,7 +172,7 @@ public class SpriteText : MonoBehaviour
                 case TextAlign.left:
                     for (charNum = 0; charNum < outputs.Length; charNum++)
                     {
-                        SetCharacter(val, charNum);
+                        SetCharacter(value, charNum);
                     }
 
                     break;
@@ -185,7 +184,7 @@ public class SpriteText : MonoBehaviour
                     // mirrored slots, so slot outputs.Length-1-i holds character i.
                     for (charNum = outputs.Length - 1; charNum >= 0; charNum--)
                     {
-                        SetCharacter(val, charNum);
+                        SetCharacter(value, charNum);
                     }
 
                     break;
@@ -195,11 +194,11 @@ public class SpriteText : MonoBehaviour
             // line at a time from the end of the text.
             if (textAlign == TextAlign.center)
             {
-                int currentLineLastChar = val.Length - 1;
+                int currentLineLastChar = value.Length - 1;
 
-                for (charNum = val.Length - 1; charNum >= 0; charNum--)
+                for (charNum = value.Length - 1; charNum >= 0; charNum--)
                 {
-                    if (val[charNum] == '\n' || charNum == 0)
+                    if (value[charNum] == '\n' || charNum == 0)
                     {
                         if (charNum == 0)
                         {
@@ -256,9 +255,7 @@ public class SpriteText : MonoBehaviour
         int cord1 = (int)(outputs[outputs.Length - 1 - from].pixelInset.x + outputs[outputs.Length - 1 - from].pixelInset.width - f.whiteSpaceRight);
         int cord2 = (int)(outputs[outputs.Length - 1 - to].pixelInset.x + t.whiteSpaceLeft);
 
-        int finWidth = cord1 - cord2;
-
-        return finWidth;
+        return cord1 - cord2;
     }
 
     void SetCharacter(string val, int charNum)

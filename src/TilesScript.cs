@@ -414,14 +414,9 @@ public class TilesScript : MonoBehaviour
             {
                 // On a mismatch, the old selection's colour is restored and this tile becomes the
                 // new selection, with the bad-tile sound.
-                string selectedTileName2 = GameGUI.selectedtile.name.Substring(0, GameGUI.selectedtile.name.Length - 2);
-                if (GameGUI.globalChapter < 6)
-                {
-                    selectedTileName2 = GameGUI.selectedtile.name;
-                }
                 if (GameGUI.globalChapter > 5)
                 {
-                    if (selectedTileName2.IndexOf("character") > 0)
+                    if (selectedTileName.IndexOf("character") > 0)
                     {
                         GameGUI.selectedtile.GetComponent<Renderer>().material.color = GameGUI.selectedtile.GetComponent<TilesScript>().originalColor;
                     }
@@ -571,9 +566,7 @@ public class TilesScript : MonoBehaviour
     /// </summary>
     private void CheckBambooFlushAch(string tile)
     {
-        string temp = tile;
-        temp = temp.Substring(temp.Length - 1);
-        int num = int.Parse(temp);
+        int num = int.Parse(tile.Substring(tile.Length - 1));
         if (num == GameGUI.bambooCounter)
         {
             ++GameGUI.bambooCounter;
@@ -587,9 +580,7 @@ public class TilesScript : MonoBehaviour
 
     private void CheckCircleFlushAch(string tile)
     {
-        string temp = tile;
-        temp = temp.Substring(temp.Length - 1);
-        int num = int.Parse(temp);
+        int num = int.Parse(tile.Substring(tile.Length - 1));
         if (num == GameGUI.circleCounter)
         {
             ++GameGUI.circleCounter;
