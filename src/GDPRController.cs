@@ -33,7 +33,7 @@ public class GDPRController : MonoBehaviour {
 
 		if ((Application.platform == RuntimePlatform.Android && GamePlay.androidversion == AndroidVersion.GooglePlay)) {
 			Debug.Log (btnPrivacy.enabled);
-			gdprAdmobPlugin.SetDebug (0);
+			gdprAdmobPlugin.SetDebug ((int)AUP.DebugGeography.DEBUG_GEOGRAPHY_DISABLED);
 			gdprAdmobPlugin.Init ();
 			AddListener ();
 			// Only slot 0 of the two-element array is set, and slot 1 stays null.

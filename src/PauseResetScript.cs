@@ -253,7 +253,7 @@ public class PauseResetScript : MonoBehaviour {
 				if (GDPRController.userInEU)
         {
 
-             if (GDPRController.consentUserStatus == 1)
+             if (GDPRController.consentUserStatus == (int)AUP.ConsentStatus.NON_PERSONALIZED)
             {
                request = new AdRequest.Builder().AddExtra("npa", "1").Build();
                Debug.Log("Consent NON_PERSONALIZED ad");

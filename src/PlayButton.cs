@@ -31,21 +31,21 @@ public class PlayButton : MonoBehaviour {
         Invoke("enableMouseOptions",2.7f);
         if(GamePlay.isConsole){
                 Controller = GetJoystick();
-                // Unity lays out 20 KeyCodes per joystick, so +20 selects the same button on the
-                // second pad (JIndex is zero-based). Indices above 3 keep the joystick 1 codes.
+                // JIndex is zero-based: 1 to 3 select the same button on pads 2 to 4. Indices
+                // above 3 keep the joystick 1 codes.
                 if(JIndex == 1) {
-                    xboxJButtonA = KeyCode.Joystick1Button0+20;
-                    psJButtonX = KeyCode.Joystick1Button1+20;
+                    xboxJButtonA = KeyCode.Joystick2Button0;
+                    psJButtonX = KeyCode.Joystick2Button1;
                 }    
 
                 if(JIndex == 2){
-                    xboxJButtonA = KeyCode.Joystick1Button0+40;
-                    psJButtonX = KeyCode.Joystick1Button1+40;
+                    xboxJButtonA = KeyCode.Joystick3Button0;
+                    psJButtonX = KeyCode.Joystick3Button1;
                 }  
 
                 if(JIndex == 3){
-                    xboxJButtonA = KeyCode.Joystick1Button0+60;
-                    psJButtonX = KeyCode.Joystick1Button1+60;
+                    xboxJButtonA = KeyCode.Joystick4Button0;
+                    psJButtonX = KeyCode.Joystick4Button1;
                 }
             }   
 

@@ -37,21 +37,20 @@ public class ReturnToMainMenuButton : MonoBehaviour {
 
         if(GamePlay.isConsole){
                 Controller = GetJoystick();
-                // With 20 KeyCodes per joystick, +20, +40 and +60 move to pads 2, 3 and 4 for a
-                // zero-based JIndex of 1 to 3.
+                // A zero-based JIndex of 1 to 3 moves the buttons to pads 2, 3 and 4.
                 if(JIndex == 1) {
-                    xboxJButtonB = KeyCode.Joystick1Button1+20;
-                    psJButtonO = KeyCode.Joystick1Button2+20;
+                    xboxJButtonB = KeyCode.Joystick2Button1;
+                    psJButtonO = KeyCode.Joystick2Button2;
                 }    
 
                 if(JIndex == 2){
-                    xboxJButtonB = KeyCode.Joystick1Button1+40;
-                    psJButtonO = KeyCode.Joystick1Button2+40;
+                    xboxJButtonB = KeyCode.Joystick3Button1;
+                    psJButtonO = KeyCode.Joystick3Button2;
                 }  
 
                 if(JIndex == 3){
-                    xboxJButtonB = KeyCode.Joystick1Button1+60;
-                    psJButtonO = KeyCode.Joystick1Button2+60;
+                    xboxJButtonB = KeyCode.Joystick4Button1;
+                    psJButtonO = KeyCode.Joystick4Button2;
                 }
             }   
 	}
