@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>The menu, world, level and tutorial jobs, driven through the example's scenes and commands.</summary>
+/// <summary>The menu, world, level and tutorial screens, driven through the example's scenes and commands.</summary>
 public class MenuTests
 {
 	static string Scene { get { return SceneManager.GetActiveScene().name; } }
